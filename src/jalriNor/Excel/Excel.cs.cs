@@ -1,0 +1,14 @@
+using Excel;
+using UnityEngine;
+using jalriNor.Datas.GameDatas;
+using jalriNor.Datas.Orms;
+using jalriNor.Datas.Sqlites.Orm;
+using jalriNor.Datas.Sqlites.Orm.Attributes;
+using Debug = UnityEngine.Debug;
+
+namespace jalriNor.Excel
+{
+    public partial class ArkanoidGenerator:Generator
+    {
+    }
+}
