@@ -12,6 +12,7 @@ public enum BrickType
 	SpeedTower,
 	MagneticTower,
 	GoldCollecter,
+	Spring,
 	Count
 }
 
@@ -302,7 +303,7 @@ public class Brick : MonoBehaviour
 		if(SysInfoManager.IsSysLevelHighOrMid) {
 			shadowPrefab = EffectPool.GetInstance().ShadowPiece;
 		} else {
-			shadowPrefab = (Resources.Load("ForXiaoY/ShadowPiece") as GameObject);
+			shadowPrefab = (Resources.Load("ForTorteNia/ShadowPiece") as GameObject);
 		}
 		GameObject shadow = Instantiate(
 			shadowPrefab,

@@ -13,7 +13,7 @@ public class DailyRed : MonoBehaviour
     {
         if (str.Equals("DailyRed"))
         {
-            long lasttime = yX.Cs.Singleton<yX.Cs.GameContext>.Instance.lastcollecttime;
+            long lasttime = yX.Cs.Singleton<GameContext>.Instance.lastcollecttime;
             long currenttime = WSTimer.CurrentTimeTicks();
 
             // Ticks are 100 ns units, so dividing by 10,000,000 gives whole seconds since the last

@@ -931,7 +931,7 @@ public class GameManager : MonoBehaviour
 		ResultPage resultpage = FindObjectOfType(typeof(ResultPage)) as ResultPage;
 		if(resultpage && jalriNor.Unity.SysInfoManager.IsTorteNia())
 		{
-			resultpage.ReturnTorteNia();
+			resultpage.ReturnXiaoY();
 			return;
 		}
 		

@@ -1,4 +1,5 @@
 using UnityEngine;
+using jalriNor.Unity;
 
 /// <summary>
 /// Builds a radial gradient background on mid and high-end devices, only if the material has no

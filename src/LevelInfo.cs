@@ -7,7 +7,6 @@ using System;
 using jalriNor.Unity;
 using System.IO;
 using jalriNor.UI;
-using jalriNor.Cs.Excel;
 using System.Collections.Generic;
 
 public class LevelInfo : MonoBehaviour

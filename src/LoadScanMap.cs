@@ -9,7 +9,6 @@ using System;
 using jalriNor.Cs;
 using jalriNor.Unity;
 using jalriNor.Unity.Scenes;
-using jalriNor.Cs.AssetManage;
 
 
 /// <summary>

@@ -69,7 +69,7 @@ public class LoadingPanel : SingletonScript<LoadingPanel>
         hitAnchor = hitPic.GetComponent<UIAnchor>();
     }
 
-    public void ShowLoading(string sceneName, float time, float lastTime = 1, bool isFirst = false)
+    public void ShowLoading(string sceneName, float time = 0.5f, float lastTime = 1, bool isFirst = false)
     {
         this.time = time;
         this.lastTime = lastTime;

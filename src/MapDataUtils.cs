@@ -79,7 +79,7 @@ public class MapDataUtils
 		
 		string fileText = null;
 		
-		jalriNor.Unity.Scenes.TSceneParam sceneParam1 =  jalriNor.Cs.Singleton<jalriNor.Unity.Scenes.SceneManager>.Instance.GetSceneParam(jalriNor.Cs.Singleton<jalriNor.Unity.Scenes.SceneManager>.Instance.GetCurrentSceneName());
+		jalriNor.Unity.Scenes.ISceneParam sceneParam1 =  jalriNor.Cs.Singleton<jalriNor.Unity.Scenes.SceneManager>.Instance.GetSceneParam(jalriNor.Cs.Singleton<jalriNor.Unity.Scenes.SceneManager>.Instance.GetCurrentSceneName());
 		MySceneParam mySceneParam = sceneParam1 as MySceneParam;
 		if(mySceneParam != null)
 		{

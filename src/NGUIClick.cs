@@ -1,7 +1,6 @@
 using UnityEngine;
 using jalriNor.Unity;
 using jalriNor.UI;
-using jalriNor.Tools;
 
 public class NGUIClick : UIEvent
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using jalriNor.Tools;
 
 /// <summary>
 /// Collects child toggles on Start and chooses the first. Unless isMultipleChoose is set, choosing

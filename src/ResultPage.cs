@@ -661,7 +661,7 @@ public class ResultPage : MonoBehaviour {
 	}
 
 	public void ReturnXiaoY(){
-		SingletonScript<LoadingPanel>.Instance.ShowLoading("MainXiaoY", 0.5f, 2f, false);
+		SingletonScript<LoadingPanel>.Instance.ShowLoading("MainTorteNia", 0.5f, 2f, false);
 	}
 
 	private bool isPause =false;

@@ -1,6 +1,7 @@
 using UnityEngine;
 using jalriNor.Unity;
 using jalriNor.Cs;
+using jalriNor.Excel;
 
 public class ScanCamera : MonoBehaviour {
 	private Camera shotCam;

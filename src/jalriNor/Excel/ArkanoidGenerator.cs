@@ -13,7 +13,7 @@ namespace jalriNor.Excel
 		/// <summary>
 		/// Returns 1; a change here is what signals that the stored data version differs.
 		/// </summary>
-		public virtual int GetVersion()
+		public override int GetVersion()
 		{
 			return 1;
 		}

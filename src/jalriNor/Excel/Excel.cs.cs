@@ -1,7 +1,4 @@
-using Excel;
 using UnityEngine;
-using jalriNor.Datas.GameDatas;
-using jalriNor.Datas.Orms;
 using jalriNor.Datas.Sqlites.Orm;
 using jalriNor.Datas.Sqlites.Orm.Attributes;
 using Debug = UnityEngine.Debug;

@@ -1,0 +1,4 @@
+public enum GameState
+{
+    INIT, PLAYING, PAUSE, WIN, DEFEATED, EXIT
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Where the level being played was loaded from.
+/// </summary>
+public enum MapLoadType
+{
+    Local
+}

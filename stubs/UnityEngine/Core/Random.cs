@@ -1,0 +1,11 @@
+// Stand-in for Unity's Random.
+namespace UnityEngine
+{
+	public static class Random
+	{
+		static System.Random rng = new System.Random();
+		public static int Range(int min, int max) { return max > min ? rng.Next(min, max) : min; }
+		public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
+		public static float value { get { return (float)rng.NextDouble(); } }
+	}
+}
