@@ -176,9 +176,9 @@ public class DataMamager
         }
         item.is_bought = true;
         Model.model.InsertOrUpdate(item);
-        Show("lto", item.icon, 1);
         EventManager.Instance.Post("SpecialRed");
         Changed();
+        Show("lto", item.icon, 1);
     }
 
     /// <summary>

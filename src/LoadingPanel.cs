@@ -147,7 +147,7 @@ public class LoadingPanel : SingletonScript<LoadingPanel>
         while (!a.isDone || deltaTime < lastTime)
         {
             deltaTime += Time.deltaTime;
-            SetPercent(Mathf.Min(0.6f + deltaTime/lastTime, 1));
+            SetPercent(Mathf.Min(0.6f + 0.4f*deltaTime/lastTime, 1));
             yield return null;
         }
         panelLoading.SetActiveRecursively(false);

@@ -8,7 +8,7 @@ using jalriNor.Unity;
 public class EffectManager : SingletonScript<EffectManager>
 {
     /// <summary>Effect prefabs; each name is the effect's and its pool's name.</summary>
-    public GameObject[] effects;
+    public GameObject[] effects = new GameObject[0];
     /// <summary>Seconds an effect lives when Play is given no duration.</summary>
     public float defaultDuration = 2;
 

@@ -6,7 +6,7 @@ public static class FingerGestures
 	public class Finger { public int Index; public Vector2 Position, PreviousPosition; }
 }
 
-public enum ContinuousGesturePhase { None, Started, Updated, Ended }
+public enum ContinuousGesturePhase { Started, Updated, Ended }
 
 public class Gesture { public Vector2 Position; }
 

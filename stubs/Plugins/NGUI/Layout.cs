@@ -70,7 +70,7 @@ public class UIAnchor : MonoBehaviour
 
 public class UIStretch : MonoBehaviour
 {
-	public enum Style { None, Horizontal, Vertical, Both }
+	public enum Style { None, Both }
 	public Style style;
 	public Vector2 relativeSize = Vector2.one;
 	public GameObject container;

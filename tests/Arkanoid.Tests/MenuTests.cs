@@ -1,0 +1,45 @@
+using UnityEngine;
+using Xunit;
+
+[Collection("engine")]
+public class MenuTests
+{
+    [Fact]
+    public void TabsBackKeyAndExitPanelNavigateTheMenu()
+    {
+        using var run = new HostRun();
+        run.Start();
+        MainUIManager ui = MainUIManager.Instance;
+        int max = GameController.GetInstance().GlobalModel.GetMaxStarNum();
+        Assert.Equal("[FBB71D]0[FFFFFF]/" + max.ToString("D3"), GameObject.Find("main_page_challenge_star").GetComponent<UILabel>().text);
+        GameContext.Instance.tutorialstep = 13;
+
+        run.Do("click main_page_ballbutton");
+        Assert.True(ui.panelBall.active);
+        Assert.False(ui.panelPlay.active);
+        Assert.Equal("mainbuttoy", ui.Tabs[1].GetComponent<MainButton>().buttonBg.spriteName);
+        Assert.Equal("mainbutton", ui.Tabs[2].GetComponent<MainButton>().buttonBg.spriteName);
+        run.Do("click main_page_optionbutton");
+        Assert.True(ui.panelOption.active && !ui.panelBall.active);
+        run.Do("click main_page_playbutton");
+        Assert.True(ui.panelPlay.active && !ui.panelOption.active);
+
+        run.Do("click main_page_challenge");
+        Assert.True(ui.panelChallenge.active && ui.btnBack.active && !ui.BottomBar.active);
+        run.Do("click main_page_backbutton");
+        Assert.True(ui.panelPlay.active && !ui.panelChallenge.active && !ui.btnBack.active);
+        run.Do("click main_page_challenge");
+        run.Do("key Escape");
+        Assert.True(ui.panelPlay.active && !ui.panelChallenge.active && !ui.panelExit.active);
+
+        run.Do("key Escape");
+        Assert.True(ui.panelExit.active);
+        run.Do("click exit_panel_no");
+        Assert.False(ui.panelExit.active);
+        Assert.Contains("platform: MoreGames", run.Do("click main_page_moregamebutton"));
+        Assert.Null(GameObject.Find("main_page_moregame_red"));
+        run.Do("key Escape");
+        Assert.False(run.Host.Execute("click exit_panel_yes"));
+        Assert.True(EngineLoop.QuitRequested);
+    }
+}
