@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text.RegularExpressions;
 using UnityEngine;
 
@@ -18,9 +19,15 @@ public class GameHost
 		NGUIClick.sLastTime = 0;
 		NGUIClick.sIsEnable = true;
 		WSTimer.loginPlatTime = 0;
+		// The process-wide singletons start empty in a new process.
+		foreach (Type t in new[] { typeof(jalriNor.Cs.Singleton<GameContext>), typeof(jalriNor.Cs.Singleton<jalriNor.Unity.Scenes.SceneManager>), typeof(GameController) })
+			t.GetField("instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
 		Application.SetPersistentDataPath(Path.GetFullPath(dataDir));
 		LoadingScene.Register();
 		MainScene.Register();
+		MapEditorScene.Register();
+		BrickOutScene.Register();
+		Prefabs.Register();
 		Application.LoadLevel("Loading");
 		EngineLoop.Frame();
 	}

@@ -61,8 +61,8 @@ public class BallButton : MonoBehaviour
 
         unlockPrice.text = _itemInfo.price_count.ToString();
         _produceItemInfo = GameController.GetInstance().GlobalModel.GetItemInfo(ballId);
-        // A button with no parent shows a free build label instead of the build price.
-        if (transform.parent == null)
+        // The tutorial panel's button shows a free build label instead of the build price.
+        if (transform.parent.name.Equals("tutorial_panel"))
         {
             producePrice.text = "FREE";
         }
@@ -206,10 +206,10 @@ public class BallButton : MonoBehaviour
          // The level is set from the ball id, not from ballLevel, so it follows the id's mapping.
          DataMamager.Instance.SetBallLevel(BallUtils.GetBallLevelById(ballId));
 
-         // Redraws only if the unlock took effect; _ballInfo is the object fetched in Awake.
+         // Redraws only if the unlock took effect; every button, as the ball in use changed too.
          if (_ballInfo.unlock)
          {
-             Unselect();
+             ballFactory.UnSelectAllButtons();
          }
 		
 	}
@@ -222,7 +222,6 @@ public class BallButton : MonoBehaviour
 	{
         ProduceInfo produce = GameController.GetInstance().GlobalModel.GetProducrInfo(ballId);
         int oldCount = produce.count;
-        // transform.parent must not be null here, unlike the check in Awake.
         if (transform.parent.name.Equals("tutorial_panel"))
         {
             DataMamager.Instance.ProduceBall(ballId, 0);

@@ -147,7 +147,7 @@ public class BallProduce : MonoBehaviour
     public void SetTimeLeft(long timeLeft)
     {
         lbTimeLeft.text = WSTimer.TickFormat(timeLeft, 3);
-        lbBallCount.text = "x" + _produceInfo.count;
+        lbBallCount.text = "x" + GameController.GetInstance().GlobalModel.GetProducrInfo(ballId).count;
 
         // Tutorial rows always finish for free.
         if (transform.parent.name.Equals("tutorial_panel"))

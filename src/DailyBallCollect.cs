@@ -62,7 +62,7 @@ public class DailyBallCollect : MonoBehaviour {
         // Converts ticks to whole seconds.
         long ts = (nowTime - lasttime) / 10000000L;
 
-        num = (int)ts / (IntervalTime);
+        num = (int)(ts / (IntervalTime));
         // A negative count means lastcollecttime lies in the future, for example after a clock
         // change. The timestamp is reset to now, a full interval begins, and nothing is awarded.
         if (num < 0)

@@ -19,7 +19,7 @@ public class DailyRed : MonoBehaviour
             // Ticks are 100 ns units, so dividing by 10,000,000 gives whole seconds since the last
             // collect.
             long timep = (currenttime - lasttime) / 10000000L;
-            int min = (int)timep / (60 * 6);
+            int min = (int)(timep / (60 * 6));
 
             // Shown once at least 360 seconds have passed (e.g. 400 s gives min 1) or a daily
             // bonus is pending.

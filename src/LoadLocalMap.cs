@@ -130,6 +130,7 @@ public class LoadLocalMap : MonoBehaviour {
 			if(localMap.id.Equals(id)){
 				Destroy(gameObject.transform.GetChild(i).gameObject);
 			
+				Directory.CreateDirectory(sharePath);
 				File.Delete(path+id+".png");
 				File.Delete(sharePath+id+".png");
 				GameController.GetInstance().GlobalModel.DeleteLocalMap(localMap);

@@ -147,12 +147,7 @@ public class MainUIManager : SingletonScript<MainUIManager>
                     break;
                 case "produce":
                     ChangeToPanel(panelBall, 1);
-                    int index = BallUtils.GetCurBallLevel();
-                    // Level 5 has no ball button of its own, so it selects the button at index 4.
-                    if (index == 5)
-                    {
-                        index = 4;
-                    }
+                    int index = BallUtils.GetCurBallLevel() - 1;
                     SingletonScript<BallFactoryUI>.Instance.btnBalls[index].Select(gameObject, this);
                     break;
             }

@@ -292,7 +292,7 @@ public class ResultPage : MonoBehaviour {
 
 			//success restart
 			case "result_restartbutton":{
-				GameManager.GetInstance().ReStart();
+				SingletonScript<LoadingPanel>.Instance.ShowLoading("BrickOut", 0.5f, 1f, false);
 				break;
 			}
 

@@ -14,7 +14,7 @@ public class ShotCamera : MonoBehaviour {
 		}
 	}
 
-	void Start () {
+	void Awake () {
 		shotCam = GetComponent<Camera>();
 		shotCam.targetTexture = new RenderTexture(256,256,24);
 	}	
@@ -39,6 +39,7 @@ public class ShotCamera : MonoBehaviour {
 		
 		// The file is named after GmMap.mapName. Saving a map with the same name overwrites its
 		// thumbnail.
+		Directory.CreateDirectory(path);
 		File.WriteAllBytes(path + dataController.mapName + ".png", bytes);
 	}
 }

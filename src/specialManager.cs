@@ -36,7 +36,7 @@ public class specialManager : MonoBehaviour
     private void BuySpecialSuccess(LtoInfo ltoInfo)
     {
         // Hides only for a successful purchase of the offer it shows, and only while visible.
-        if (ltoInfo.key.Equals(speialInfo.key) && gameObject.active)
+        if (gameObject.active && ltoInfo.key.Equals(speialInfo.key))
         {
             gameObject.SetActiveRecursively(false);
             SingletonScript<MainUIManager>.Instance.btnBack.SetActiveRecursively(false);
@@ -156,7 +156,8 @@ public class specialManager : MonoBehaviour
         // Seconds left, e.g. a 24 h offer started 3600 s ago gives 82800.
         this.time = (long)(speialInfo.time * 60 * 60 - time);
 
-        StartCoroutine(CountDown());
+        StopCoroutine("CountDown");
+        StartCoroutine("CountDown");
     }
 
     IEnumerator CountDown()

@@ -22,7 +22,7 @@ static class LoadingScene
 	static GameObject Effects()
 	{
 		EffectManager m = C<EffectManager>("_EffectManager", null);
-		m.effects = System.Array.ConvertAll(effects, n => new GameObject(n));
+		m.effects = System.Array.ConvertAll(effects, Prefabs.Effect);
 		return Keep(m);
 	}
 

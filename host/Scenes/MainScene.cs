@@ -108,8 +108,7 @@ static class MainScene
 		si.btnUnlock = Btn("skill_info_unlockbutton", si.gameObject); si.lbUnlockPrice = Lb("skill_info_unlockprice", si.btnUnlock);
 		si.btnUse = Btn("skill_info_usebutton", si.gameObject); si.lbUse = Lb("skill_info_use", si.btnUse);
 		si.lbLocked = Lb("skill_info_locked", si.gameObject, "Locked").gameObject;
-		ui.panelDaily = Panel("daily_panel", root, typeof(DailyBonus));
-		ui.panelDaily.GetComponent<DailyBonus>().dailyBtns = new DailyButton[0];
+		MainDaily.Build(ui, root);
 
 		OptionUIManager op = C<OptionUIManager>("option_panel", root, typeof(UIPanel));
 		ui.panelOption = op.gameObject;
@@ -156,6 +155,8 @@ static class MainScene
 		tu.goStep2 = Lb("tutorial_step2", tu.gameObject, "(finger)").gameObject;
 		tu.goStep3 = Lb("tutorial_step3", tu.gameObject, "(finger)").gameObject;
 		tu.goBall = Go("tutorial_panel", tu.gameObject);
+		MainShop.Build(ui);
+		MainBalls.Build(ui, tu);
 	}
 
 	// A bottom-bar tab: MainButton's picture, background, caption and arrows, and the layouts it swaps between.

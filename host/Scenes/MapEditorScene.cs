@@ -62,6 +62,13 @@ public static class MapEditorScene
 		si.specialTitle = Lb("shop_special_title", si.gameObject, "Special Sale").gameObject;
 		si.specialLine = Sp("shop_special_line", si.gameObject).gameObject;
 		si.specialGo = (GameObject)Resources.Load("host/shop_group_003"); // the Main scene's offer row
+		for (int i = 1; i <= 6; i++)
+		{
+			GemButton g = C<GemButton>("shop_gem_0" + i, bm.shopPanel, typeof(NGUIClick));
+			g.stringID = "Golds_0" + i;
+			g.lbGemNum = Lb("shop_gem_count", g.gameObject);
+			g.lbDollar = Lb("shop_gem_price", g.gameObject);
+		}
 		bm.shopPanel.SetActive(false);
 	}
 
@@ -82,10 +89,10 @@ public static class MapEditorScene
 		return c;
 	}
 
-	// A placed building: a unit box on the Brick layer.
+	// A placed building: a unit box on the Brick layer, its label (for `show`) naming its cell.
 	static GameObject Brick(string id)
 	{
-		GameObject go = Go(id, null, typeof(BoxCollider));
+		GameObject go = Go(id, null, typeof(BoxCollider), typeof(UILabel), typeof(BoardCell));
 		go.layer = 9;
 		return go;
 	}
@@ -103,5 +110,13 @@ public static class MapEditorScene
 		Lb(id + "_label", go, id);
 		go.GetComponent<ClickBrick>().imgLock = Lb(id + "_lock", go, "locked").gameObject;
 		return go;
+	}
+}
+
+class BoardCell : MonoBehaviour
+{
+	void Start()
+	{
+		GetComponent<UILabel>().text = "cell " + (transform.position.x + 9.5f) + "," + (transform.position.z + 9.5f);
 	}
 }

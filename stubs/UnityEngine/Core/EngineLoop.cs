@@ -68,6 +68,7 @@ namespace UnityEngine
 			QuitRequested = false;
 			Time.Reset();
 			Input.Reset();
+			Random.Reset();
 			PlayerPrefs.prefs = null;
 			Application.loadedLevelName = "";
 			Application.loadedLevel = -1;
