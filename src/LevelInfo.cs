@@ -186,7 +186,7 @@ public class LevelInfo : MonoBehaviour
         image.Apply();
         var png = image.EncodeToPNG();
         Destroy(image);
-    
+        Directory.CreateDirectory(sharePath);
         File.WriteAllBytes(shareName, png);
         DoodlePlatform.SharePhoto(shareName, Singleton<GameContext>.Instance.txt_share);
 

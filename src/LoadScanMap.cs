@@ -203,8 +203,8 @@ public class LoadScanMap : MonoBehaviour {
                 QRResult = result.Text;
                 MyDebuger.Debuger.Log("devtest scan: " + QRCodeTools.GZipDepress(QRResult));
                 // Only text that decompresses to something starting with "ArkanoidMap" is taken as
-                // a level. Decompressed text shorter than 11 characters makes Substring throw.
-                if (QRCodeTools.GZipDepress(QRResult).Substring(0,11).Equals ("ArkanoidMap"))
+                // a level.
+                if (QRCodeTools.GZipDepress(QRResult).StartsWith ("ArkanoidMap"))
                 {
                     ScanMap scanMap = new ScanMap();
                     // Each import gets a new GUID and a placeholder name and author.

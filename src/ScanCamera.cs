@@ -36,7 +36,7 @@ public class ScanCamera : MonoBehaviour {
             // An existing image for this map ID is kept and never overwritten.
             if (!System.IO.File.Exists(path + fName + ".png"))
             {
-
+                System.IO.Directory.CreateDirectory(path);
                 System.IO.File.WriteAllBytes(path + fName + ".png", bytes);
             }
 		}

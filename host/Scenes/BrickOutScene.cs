@@ -130,15 +130,13 @@ static class BrickOutScene
 	}
 
 	// A star, captioned so that `show` lists it; a result star is stretched in by its tween when shown.
-	static GameObject Star(string name, GameObject parent, bool tween = true)
+	internal static GameObject Star(string name, GameObject parent, bool tween = true)
 	{
 		GameObject go = Sp(name, parent, "star").gameObject;
 		Lb(name + "_label", go, "*");
 		if (!tween) return go;
-		go.AddComponent<UIStretch>();
-		go.AddComponent<TweenStretchRelative>();
-		go.GetComponent<UIStretch>().relativeSize = Vector2.one;
-		TweenStretchRelative t = go.GetComponent<TweenStretchRelative>();
+		go.AddComponent<UIStretch>().relativeSize = Vector2.one;
+		TweenStretchRelative t = go.AddComponent<TweenStretchRelative>();
 		t.from = Vector2.one * 2;
 		t.to = Vector2.one;
 		t.duration = 0.3f;

@@ -216,9 +216,9 @@ static class MainScene
 		GameObject show = b.challengeShow = Go("challenge_show", b.gameObject);
 		b.uiTexture = C<UITexture>("challenge_texture", show);
 		b.lbLevelNum = Lb("challenge_num", b.gameObject);
-		b.goStar1 = Sp("challenge_star1", show, "star").gameObject;
-		b.goStar2 = Sp("challenge_star2", show, "star").gameObject;
-		b.goStar3 = Sp("challenge_star3", show, "star").gameObject;
+		b.goStar1 = BrickOutScene.Star("challenge_star1", show, false);
+		b.goStar2 = BrickOutScene.Star("challenge_star2", show, false);
+		b.goStar3 = BrickOutScene.Star("challenge_star3", show, false);
 		b.imgBgLocked = Sp("challenge_bg_locked", show).gameObject;
 		b.imgLock = Lb("challenge_lock", show, "locked").gameObject;
 		return b.gameObject;
