@@ -45,7 +45,8 @@ public class MagicItem : MonoBehaviour
 						//播放音效
 						playEffect ();　
 						
-						handleItemEffect ();                                    
+						if (!addTTL ())
+								handleItemEffect ();                                    
 						// Deactivated rather than destroyed, so it can still count down and raise
 						// EffectEnded.
 						gameObject.SetActiveRecursively (false);

@@ -76,7 +76,7 @@ static class BrickOutScene
 		ta.gameArrow = rp.gameArrow = Go("game_arrow", root);
 		Sp("game_arrow_sprite", ta.gameArrow, "arrow", typeof(UIAnchor));
 		TutorialGame tg = C<TutorialGame>("tutorial_game", root);
-		tg.goFinger = Lb("tutorial_game_finger", tg.gameObject, "(finger)").gameObject;
+		tg.goFinger = Lb("tutorial_game_finger", tg.gameObject, "(finger on the arrow)").gameObject;
 		tg.goSkill = Lb("tutorial_game_skill", tg.gameObject, "(tap the skill)").gameObject;
 
 		rp.panelBg = Sp("result_bg", r).gameObject;

@@ -10,6 +10,7 @@ static class MainScene
 	public static void Register()
 	{
 		Application.RegisterScene("Main", Build);
+		MainTorteNiaScene.Register();
 	}
 
 	static void Build()
@@ -40,14 +41,8 @@ static class MainScene
 
 		LevelInfo info = C<LevelInfo>("level_entry_panel", root, typeof(UIPanel));
 		ui.panelLevelInfo = info.gameObject;
-		ui.panelChallenge = Panel("challenge_panel", root);
-		LoadChallengeMap lcm = List<LoadChallengeMap>(ui.panelChallenge, "challenge", out GameObject box);
-		ui.loadChallengeMap = lcm;
-		lcm.uiCamera = cam; lcm.container = box; lcm.uiScrollView = box.GetComponent<UIScrollView>(); lcm.uiTable = lcm.GetComponent<UITable>(); lcm.panelLevelInfo = info;
-		lcm.uiTable.columns = 3;
-		lcm.challengeMapGoLeft = Asset("challenge_left", ChallengeButton);
-		lcm.challengeMapGoMid = Asset("challenge_mid", ChallengeButton);
-		lcm.challengeMapGoRight = Asset("challenge_right", ChallengeButton);
+		ui.loadChallengeMap = Challenges(ui.panelChallenge = Panel("challenge_panel", root), cam, info);
+		GameObject box;
 		ChallengeReward cr = C<ChallengeReward>("challenge_reward", ui.panelChallenge);
 		cr.lbProgress = Lb("challenge_reward_progress", cr.gameObject);
 		cr.progress = Bar("challenge_reward_bar", cr.gameObject, 0);
@@ -152,11 +147,23 @@ static class MainScene
 		Lb("exit_panel_title", ui.panelExit, "Are you sure you want to quit?", typeof(UIAnchor));
 
 		Tutorial tu = C<Tutorial>("tutorial", root);
-		tu.goStep2 = Lb("tutorial_step2", tu.gameObject, "(finger)").gameObject;
-		tu.goStep3 = Lb("tutorial_step3", tu.gameObject, "(finger)").gameObject;
+		tu.goStep2 = Lb("tutorial_step2", tu.gameObject, "(finger on level 01)").gameObject;
+		tu.goStep3 = Lb("tutorial_step3", tu.gameObject, "(finger on Play)").gameObject;
 		tu.goBall = Go("tutorial_panel", tu.gameObject);
 		MainShop.Build(ui);
 		MainBalls.Build(ui, tu);
+	}
+
+	// The challenge list, as the flavour's main scene (MainTorteNiaScene) has it too.
+	internal static LoadChallengeMap Challenges(GameObject panel, Camera cam, LevelInfo info)
+	{
+		LoadChallengeMap lcm = List<LoadChallengeMap>(panel, "challenge", out GameObject box);
+		lcm.uiCamera = cam; lcm.container = box; lcm.uiScrollView = box.GetComponent<UIScrollView>(); lcm.uiTable = lcm.GetComponent<UITable>(); lcm.panelLevelInfo = info;
+		lcm.uiTable.columns = 3;
+		lcm.challengeMapGoLeft = Asset("challenge_left", ChallengeButton);
+		lcm.challengeMapGoMid = Asset("challenge_mid", ChallengeButton);
+		lcm.challengeMapGoRight = Asset("challenge_right", ChallengeButton);
+		return lcm;
 	}
 
 	// A bottom-bar tab: MainButton's picture, background, caption and arrows, and the layouts it swaps between.

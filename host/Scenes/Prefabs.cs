@@ -60,7 +60,7 @@ static class Prefabs
 		return go;
 	}
 
-	// A falling pick-up: a trigger that the paddle catches and the deadline takes.
+	// A falling pick-up: a trigger that the paddle catches and the deadline takes; the items are debuffs (a short paddle, a weak ball).
 	static GameObject Item(string name)
 	{
 		GameObject go = Go(name, null, typeof(Rigidbody), typeof(BoxCollider));
@@ -73,8 +73,8 @@ static class Prefabs
 			return go;
 		}
 		MagicItem m = go.AddComponent<MagicItem>();
-		m.Type = name == "Item" ? ItemType.PaddleResize : ItemType.PaddleSlowDown;
-		m.value = name == "Item" ? 1.5f : 0.5f;
+		m.Type = name == "Item" ? ItemType.PaddleResize : ItemType.DamageModify;
+		m.value = 0.5f;
 		m.ttl = 10;
 		m.DropSpeed = 5;
 		return go;
