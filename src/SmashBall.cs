@@ -21,12 +21,12 @@ public class SmashBall : MonoBehaviour {
 				// 10 durability leaves 17.
 				damage -= currDurability;
 				
+				ball.PlaySmashCameraEffect();
 				if(damage <= 0){
 					gameObject.SetActiveRecursively(false);
 					ball.SmashBallEnd();
 				}
 				
-				ball.PlaySmashCameraEffect();
 				// Each brick hit resets the ball's end timer.
 				ball.endTime = 0f;
 				ball.addTime = true;

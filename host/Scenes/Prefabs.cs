@@ -114,7 +114,11 @@ static class Prefabs
 		p.BallEffects = Array.ConvertAll(BricksURL.balls, u => Go(u.Substring(u.LastIndexOf('/') + 1), null, typeof(TrailRenderer), typeof(ParticleSystem)));
 		p.smashCollider = Go("smashCollider", null, typeof(Rigidbody), typeof(BoxCollider), typeof(SmashBall));
 		p.smashCollider.GetComponent<Rigidbody>().isKinematic = true;
-		p.smashCollider.GetComponent<BoxCollider>().isTrigger = true;
+		BoxCollider sc = p.smashCollider.GetComponent<BoxCollider>();
+		sc.isTrigger = true;
+		// Long along its local y, the ball's heading (Ball.Update turns it), so it reaches a brick before the ball does.
+		sc.size = new Vector3(1, 3, 1);
+		sc.center = new Vector3(0, 1.5f, 0);
 		p.smashBall = new GameObject("smashBall");
 		p.bombBall = new GameObject("bombBall");
 		p.flashEffect = Go("flashEffect", null, typeof(ParticleSystem));
