@@ -30,7 +30,6 @@ public class MapManager : MonoBehaviour
 	// Placed bricks by cell: its column char then its row char. Each brick is named after its
 	// building id.
 	private SortedDictionary<string, GameObject> _bricks = new SortedDictionary<string, GameObject>(StringComparer.Ordinal);
-	private List<char> _cellChars = new List<char>();
 	private BrickPrefabs _prefabs;
 	// The local map being edited; null for a new map until it is first saved.
 	private LocalMap _map;
@@ -42,13 +41,6 @@ public class MapManager : MonoBehaviour
 	{
 		instance = this;
 		CurBuildingId = string.Empty;
-		// The board's column/row chars, read back from BrickTools: every char whose position
-		// differs from that of ',', which no map may use inside a field.
-		for (char c = '!'; c <= '~'; c++)
-		{
-			if (BrickTools.GetBrickPos(c, c) != BrickTools.GetBrickPos(',', ','))
-				_cellChars.Add(c);
-		}
 	}
 
 	/// <summary>
@@ -90,7 +82,7 @@ public class MapManager : MonoBehaviour
 			string cell = null;
 			if (Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out hit))
 			{
-				cell = CellAt(hit.point);
+				cell = BrickTools.GetCell(hit.point);
 			}
 			if (cell == null)
 				return;
@@ -103,20 +95,6 @@ public class MapManager : MonoBehaviour
 				Place(CurBuildingId, cell);
 			}
 		}
-	}
-
-	private string CellAt(Vector3 point)
-	{
-		foreach (char col in _cellChars)
-		{
-			foreach (char row in _cellChars)
-			{
-				Vector3 d = BrickTools.GetBrickPos(col, row) - point;
-				if (Mathf.Abs(d.x) <= 0.5f && Mathf.Abs(d.z) <= 0.5f)
-					return "" + col + row;
-			}
-		}
-		return null;
 	}
 
 	private void Place(string id, string cell)
@@ -145,9 +123,9 @@ public class MapManager : MonoBehaviour
 	/// </summary>
 	public void InitBrick(string id, int side)
 	{
-		foreach (char col in _cellChars)
+		foreach (char col in BrickTools.Cells)
 		{
-			foreach (char row in _cellChars)
+			foreach (char row in BrickTools.Cells)
 			{
 				if (!_bricks.ContainsKey("" + col + row))
 				{
@@ -189,18 +167,10 @@ public class MapManager : MonoBehaviour
 		_map.name = head[1];
 		_map.editor = head[2];
 		// One field per building: its char, then the cells of its bricks.
-		_map.content = string.Join(",", head, 0, 3) + string.Concat(_bricks.GroupBy(b => b.Value.name).Select(g => "," + BrickChar(g.Key) + string.Concat(g.Select(b => b.Key))));
+		_map.content = string.Join(",", head, 0, 3) + string.Concat(_bricks.GroupBy(b => b.Value.name).Select(g => "," + BrickTools.GetBrickChar(g.Key) + string.Concat(g.Select(b => b.Key))));
 		_map.time = WSTimer.CurrentTimeTicks().ToString();
 		GameController.GetInstance().GlobalModel.SaveLocalMap(_map);
 		GameObject.Find("_GmMap").GetComponent<GmMap>().mapName = _map.id;
-	}
-
-	private static char BrickChar(string id)
-	{
-		char c = 'A';
-		while (BrickTools.GetBrickId(c) != id)
-			c++;
-		return c;
 	}
 
 	public void DeleteAll()
