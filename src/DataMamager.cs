@@ -75,9 +75,14 @@ public class DataMamager
         {
             return;
         }
+        UnlockBallRow(id);
+        Changed();
+    }
+
+    private static void UnlockBallRow(string id)
+    {
         Model.UnlockBall(id);
         EventManager.Instance.Post(Model.GetBallInfo(id));
-        Changed();
     }
 
     /// <summary>
@@ -203,8 +208,7 @@ public class DataMamager
         {
             if (id.EndsWith("_unlock"))
             {
-                Model.UnlockBall(id.Substring(0, 7));
-                EventManager.Instance.Post(Model.GetBallInfo(id.Substring(0, 7)));
+                UnlockBallRow(id.Substring(0, 7));
             }
             else
             {
@@ -259,8 +263,7 @@ public class DataMamager
         }
         else if (id.Contains("ball") && !Model.GetBallInfo(id.Substring(0, 7)).unlock)
         {
-            Model.UnlockBall(id.Substring(0, 7));
-            EventManager.Instance.Post(Model.GetBallInfo(id.Substring(0, 7)));
+            UnlockBallRow(id.Substring(0, 7));
             Show("ball", BallUtils.GetBallIconByLevel(BallUtils.GetBallLevelById(id.Substring(0, 7))), 1);
         }
         else if ((id.Contains("wall") || id.Contains("tower")) && !Model.GetBuilding(id).unlock && highOrMid)
