@@ -10,10 +10,8 @@ public class BallsTests
 {
     static GameContext Ctx { get { return GameContext.Instance; } }
 
-    // A new start: scene parameters live in a process-wide singleton, so another test's are cleared first.
     static HostRun Run()
     {
-        SceneManager.Instance.SetSceneParam("Main", null);
         HostRun run = new HostRun();
         run.Start();
         return run;
@@ -160,6 +158,5 @@ public class BallsTests
         BallButton[] balls = BallFactoryUI.Instance.btnBalls;
         Assert.True(MainUIManager.Instance.panelBall.active);
         Assert.Equal(new[] { true, false }, new[] { balls[0].btnSelect.active, balls[1].btnSelect.active });
-        SceneManager.Instance.SetSceneParam("Main", null);
     }
 }

@@ -16,7 +16,6 @@ public class TutorialTests
 
     static HostRun Run()
     {
-        SceneManager.Instance.SetSceneParam("Main", null);
         HostRun run = new HostRun();
         run.Start();
         return run;
