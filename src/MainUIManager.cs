@@ -367,6 +367,7 @@ public class MainUIManager : SingletonScript<MainUIManager>
 				break;
 			case "option_closebutton":
 				panelOption.SetActiveRecursively(false);
+				ShowMain();
 				break;
 			case "main_page_moregamebutton":
 				GameContext.Instance.showmoregame = false;

@@ -51,9 +51,12 @@ public class TutorialGame : SingletonScript<TutorialGame>
 		Close();
 	}
 
+	/// <summary>
+	/// True while a tutorial overlay is up (the step-4 finger or the skill hint), not the idle aiming hint.
+	/// </summary>
 	public bool IsShowing()
 	{
-		return gameObject.active;
+		return gameObject.active && (goSkill.active || GameContext.Instance.tutorialstep == 4);
 	}
 
 	public void Close()

@@ -18,6 +18,9 @@ public class OptionsTests
         Assert.False(GameContext.Instance.setting_music || GameContext.Instance.setting_sound || GameContext.Instance.setting_notify);
         Assert.Equal("Zed Builder", GameContext.Instance.author_name);
         Assert.Equal("Zed Builder", op.lbName.text);
+        run.Do("click option_closebutton");
+        run.Do("click main_page_optionbutton");
+        Assert.True(MainUIManager.Instance.panelOption.active);
 
         Assert.DoesNotContain("music:", run.Start());
         run.Do("click main_page_optionbutton");

@@ -91,6 +91,33 @@ public class TutorialTests
     }
 
     [Fact]
+    public void EscapeUnderTheIdleAimingHintPausesResumesAndAfterAWinOpensTheRatePrompt()
+    {
+        using var run = Run();
+        Ctx.showgametutorial = false;
+        Ctx.tutorialstep = 13;
+        SceneManager.Instance.SetSceneParam("BrickOut", new MySceneParam("ChallengeMap", GameController.GetInstance().GlobalModel.GetChallengeMaps()[0]));
+        LoadingPanel.Instance.ShowLoading("BrickOut");
+        run.Do("wait 12");
+        GameManager gm = GameManager.GetInstance();
+        ResultPage rp = (ResultPage)UnityEngine.Object.FindObjectOfType(typeof(ResultPage));
+        Assert.True(TutorialGame.Instance.goFinger.active);
+        run.Do("key Escape");
+        Assert.True(gm.IsPause() && rp.panelPauseChallenge.active);
+        run.Do("key Escape");
+        Assert.True(gm.IsPlaying() && !rp.panelPauseChallenge.active);
+        foreach (Brick b in gm.GetBricks().ToList())
+            b.OnHit(b.transform.position, 10000);
+        run.Do("wait 3");
+        Assert.True(rp.panelSuccess.active && TutorialGame.Instance.goFinger.active);
+        run.Do("key Escape");
+        Assert.True(rp.panelRate.active);
+        run.Do("key Escape");
+        run.Do("wait 6");
+        Assert.Equal("Main", Application.loadedLevelName);
+    }
+
+    [Fact]
     public void TheFlavourStartsInItsListOfFifteenOpenLevelsAndPlaysFromIt()
     {
         using var run = new HostRun();
