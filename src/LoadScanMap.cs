@@ -131,6 +131,7 @@ public class LoadScanMap : MonoBehaviour {
 			if(scanMap.id.Equals(id)){
 				Destroy(gameObject.transform.GetChild(i).gameObject);
 			
+				Directory.CreateDirectory(sharePath);
 				File.Delete(path+id+".png");
 				File.Delete(sharePath+id+".png");
 				GameController.GetInstance().GlobalModel.DeleteScanMap(scanMap);

@@ -25,6 +25,7 @@ public class ScanCamera : MonoBehaviour {
 			// Size and format match the 256x256 target, so the whole frame is captured.
 			Texture2D image = new Texture2D (256, 256, TextureFormat.RGB24, false);
 			image.ReadPixels (new Rect (0, 0, shotCam.targetTexture.width, shotCam.targetTexture.height), 0, 0);
+			RenderTexture.active = null;
 			
 			image.Apply ();
 			byte[] bytes = image.EncodeToPNG ();
@@ -53,6 +54,7 @@ public class ScanCamera : MonoBehaviour {
 
             Texture2D image = new Texture2D(256, 256, TextureFormat.RGB24, false);
             image.ReadPixels(new Rect(0, 0, shotCam.targetTexture.width, shotCam.targetTexture.height), 0, 0);
+            RenderTexture.active = null;
 
             image.Apply();
             byte[] bytes = image.EncodeToPNG();

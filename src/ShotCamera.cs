@@ -31,6 +31,7 @@ public class ShotCamera : MonoBehaviour {
 		
 		Texture2D image = new Texture2D(256, 256, TextureFormat.RGB24, false);
 		image.ReadPixels(new Rect(0, 0, shotCam.targetTexture.width, shotCam.targetTexture.height), 0, 0);
+		RenderTexture.active = null;
 		image.Apply();
 		byte[] bytes = image.EncodeToPNG();
 		

@@ -73,6 +73,10 @@ static class MainScene
 		info.levelPic = Sp("level_entry_pic", li);
 		info.levelTex = C<UITexture>("level_entry_texture", li);
 		info.qrCodeTex = C<UITexture>("level_entry_qrcode", li);
+		// 256 px square above the middle, in the screen area that LevelInfo.SaveImage shares (a world unit is 400 px to the UI camera).
+		info.qrCodeTex.width = info.qrCodeTex.height = 256;
+		info.qrCodeTex.transform.localScale = Vector3.one / 400f;
+		info.qrCodeTex.transform.localPosition = new Vector3(0f, 0.3f, 0f);
 		info.inputField = Field("level_entry_nameinput", li, li, "SaveMapName");
 		info.inputAuthor = Field("level_entry_authorinput", li, li, "SaveMapName");
 		info.btnPlay = Btn("level_entry_playpanel", li, "Play");

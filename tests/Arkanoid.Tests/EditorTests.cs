@@ -60,6 +60,9 @@ public class EditorTests
         Assert.True(File.Exists(Path.Combine(run.Dir, "ImageCache", map.id + ".png")));
         Assert.True(MainUIManager.Instance.panelMakeLevel.active);
         Assert.Equal(map.id, ((LocalMap)GameObject.Find("00001").GetComponent<NGUIClick>().obj).id);
+        run.Do("click 00001");
+        run.Do("click level_entry_sharepanel");
+        Assert.Equal(map.content, QrTests.ReadQr(Path.Combine(run.Dir, "ImageShare", map.id + ".png")));
     }
 
     [Fact]

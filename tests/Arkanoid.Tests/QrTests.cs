@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using jalriNor.Excel;
@@ -16,6 +17,14 @@ public class QrTests
     {
         var r = new ZXing.BarcodeReader().Decode(t.GetPixels32(), t.width, t.height);
         return r == null ? null : QRCodeTools.GZipDepress(r.Text);
+    }
+
+    // The map text that a saved picture's QR code carries.
+    internal static string ReadQr(string file)
+    {
+        Texture2D t = new Texture2D(8, 8);
+        t.LoadImage(File.ReadAllBytes(file));
+        return ReadQr(t);
     }
 
     static string Png(HostRun run, string name, Color32[] pixels)
@@ -47,7 +56,7 @@ public class QrTests
         Assert.Equal(Model.GetChallengeMaps()[0].map_info, ReadQr((Texture2D)Info.qrCodeTex.mainTexture));
         string png = Path.Combine(run.Dir, "ImageShare", "Warm Up.png");
         Assert.Contains("platform: SharePhoto " + png + " " + GameContext.Instance.txt_share, run.Do("click level_entry_sharepanel"));
-        Assert.True(File.Exists(png));
+        Assert.Equal(Model.GetChallengeMaps()[0].map_info, ReadQr(png));
 
         run.Do("click main_page_backbutton");
         run.Do("click main_page_backbutton");
@@ -55,6 +64,7 @@ public class QrTests
         run.Do("click 00001");
         Assert.Equal("ArkanoidMap,Fort,Ann,A11,T55", ReadQr((Texture2D)Info.qrCodeTex.mainTexture));
         Assert.Contains("SharePhoto " + Path.Combine(run.Dir, "ImageShare", "own.png"), run.Do("click level_entry_sharepanel"));
+        Assert.Equal("ArkanoidMap,Fort,Ann,A11,T55", ReadQr(Path.Combine(run.Dir, "ImageShare", "own.png")));
         Assert.True(Info.btnEdit.active);
     }
 
@@ -64,11 +74,12 @@ public class QrTests
         using var run = new HostRun();
         run.Start();
         const string map = "ArkanoidMap,Moat,Kai,B1a2a3a,T5e";
-        string level = Png(run, "level.png", QRCodeTools.Encode(QRCodeTools.GZipPress(map), 256, 256));
+        // A phone photo of the level's QR code (a JPEG), then qrencode's 1-bit PNG of it.
+        string[] level = { Path.Combine(AppContext.BaseDirectory, "Data", "level.jpg"), Path.Combine(AppContext.BaseDirectory, "Data", "level.png") };
         GameContext.Instance.showdaily = false;
         run.Do("click main_page_playbutton");
         run.Do("click main_page_levelbutton");
-        Import(run, level);
+        Import(run, level[0]);
         ScanMap s = Model.GetScanMaps().Single();
         Assert.Equal(("New Level", "Unknown Author", map), (s.name, s.editor, s.content));
         Assert.Equal("BrickOut", Application.loadedLevelName);
@@ -80,7 +91,11 @@ public class QrTests
         run.Do("click result_returnbutton");
         run.Do("wait 4");
         Assert.Equal(s.id, ((ScanMap)GameObject.Find("00000").GetComponent<NGUIClick>().obj).id);
-        Import(run, level);
+        run.Do("click 00000");
+        run.Do("click level_entry_sharepanel");
+        Assert.Equal(map, ReadQr(Path.Combine(run.Dir, "ImageShare", s.id + ".png")));
+        run.Do("click main_page_backbutton");
+        Import(run, level[1]);
         Assert.Equal("You've already got this level.", Notice);
         Import(run, Png(run, "blank.png", Enumerable.Repeat(new Color32(255, 255, 255, 255), 256 * 256).ToArray()));
         Assert.Equal("The QR code could not be read.", Notice);
@@ -97,8 +112,9 @@ public class QrTests
         run.Start();
         Model.SaveScanMap(new ScanMap { id = "old", name = "New Level", editor = "Unknown Author", content = "ArkanoidMap,Old,Ann,A11", time = "100" });
         Model.SaveScanMap(new ScanMap { id = "new", name = "New Level", editor = "Unknown Author", content = "ArkanoidMap,New,Bob,B11,T55", time = "200" });
-        string[] pngs = { Path.Combine(run.Dir, "ImageCache", "new.png"), Path.Combine(run.Dir, "ImageShare", "new.png") };
-        foreach (string f in pngs) { Directory.CreateDirectory(Path.GetDirectoryName(f)); File.WriteAllBytes(f, new Texture2D(4, 4).EncodeToPNG()); }
+        string png = Path.Combine(run.Dir, "ImageCache", "new.png");
+        Directory.CreateDirectory(Path.GetDirectoryName(png));
+        File.WriteAllBytes(png, new Texture2D(4, 4).EncodeToPNG());
         run.Start();
         GameContext.Instance.showdaily = false;
         run.Do("click main_page_playbutton");
@@ -109,7 +125,7 @@ public class QrTests
         Assert.True(Info.levelTex.gameObject.active && !Info.btnEdit.active);
         run.Do("click level_entry_deletebutton");
         Assert.Equal("old", Model.GetScanMaps().Single().id);
-        Assert.False(File.Exists(pngs[0]) || File.Exists(pngs[1]));
+        Assert.False(File.Exists(png));
         Assert.True(MainUIManager.Instance.panelScanLevel.active);
 
         run.Do("click 00001");

@@ -18,14 +18,20 @@ public class UICamera : MonoBehaviour
 		return t;
 	}
 
-	// Host-facing: sends funcName(arg) to go as the mouse touch (id -1). The event camera is the UICamera above go
-	// (else any UICamera, else the main camera); OnPress(true) puts the touch on go's screen point, OnDrag(delta) moves it.
-	public static void Notify(GameObject go, string funcName, object arg)
+	// The camera that draws go and takes its events: the UICamera above go, else any UICamera, else the main camera.
+	public static Camera CameraFor(GameObject go)
 	{
 		UICamera uc = null;
 		for (Transform p = go.transform; p != null && uc == null; p = p.parent) uc = p.GetComponent<UICamera>();
 		if (uc == null) uc = Object.FindObjectOfType(typeof(UICamera)) as UICamera;
-		currentCamera = uc != null ? uc.GetComponent<Camera>() : Camera.main;
+		return uc != null ? uc.GetComponent<Camera>() : Camera.main;
+	}
+
+	// Host-facing: sends funcName(arg) to go as the mouse touch (id -1) of its event camera (CameraFor);
+	// OnPress(true) puts the touch on go's screen point, OnDrag(delta) moves it.
+	public static void Notify(GameObject go, string funcName, object arg)
+	{
+		currentCamera = CameraFor(go);
 		currentTouchID = -1;
 		currentTouch = GetTouch(-1);
 		currentTouch.delta = arg is Vector2 ? (Vector2)arg : Vector2.zero;

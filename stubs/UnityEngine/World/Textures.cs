@@ -1,7 +1,9 @@
-// Stand-in for Unity's Texture, Texture2D, TextureFormat, RenderTexture and WWW: real RGBA pixels, PNG through BigGustave, nothing drawn.
+// Stand-in for Unity's Texture, Texture2D, TextureFormat, RenderTexture and WWW: real RGBA pixels, PNG and JPEG read
+// through StbImageSharp, PNG written through BigGustave; the screen shows only what the paintScreen handlers draw.
 using System;
 using System.IO;
 using BigGustave;
+using StbImageSharp;
 
 namespace UnityEngine
 {
@@ -41,18 +43,24 @@ namespace UnityEngine
 		public Color32[] GetPixels32() { return (Color32[])pixels.Clone(); }
 		public void Apply() { }
 
-		// Copies a rectangle of the frame being read (the active RenderTexture, else the screen). Nothing
-		// is drawn, so the frame is blank: opaque black.
+		// Stand-in only: what shows on the screen (Screen.width x Screen.height, bottom row first) paints it here.
+		public static event Action<Color32[]> paintScreen;
+
+		// Copies a rectangle of the frame being read (the active RenderTexture, else the screen). Nothing is
+		// rendered, so the frame is blank (opaque black) but for what paintScreen draws on the screen.
 		public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps = true)
 		{
 			int fw = RenderTexture.active != null ? RenderTexture.active.width : Screen.width;
 			int fh = RenderTexture.active != null ? RenderTexture.active.height : Screen.height;
+			Color32[] frame = new Color32[fw * fh];
+			for (int i = 0; i < frame.Length; i++) frame[i] = new Color32(0, 0, 0, 255);
+			if (RenderTexture.active == null && paintScreen != null) paintScreen(frame);
 			for (int y = 0; y < (int)source.height; y++)
 				for (int x = 0; x < (int)source.width; x++)
 				{
 					int sx = (int)source.x + x, sy = (int)source.y + y, dx = destX + x, dy = destY + y;
 					if (sx >= 0 && sy >= 0 && sx < fw && sy < fh && dx >= 0 && dy >= 0 && dx < width && dy < height)
-						pixels[dy * width + dx] = new Color32(0, 0, 0, 255);
+						pixels[dy * width + dx] = frame[sy * fw + sx];
 				}
 		}
 
@@ -68,21 +76,22 @@ namespace UnityEngine
 			return b.Save(null);
 		}
 
-		// Replaces size and pixels with the decoded PNG; false, leaving the texture as it was, when data is no PNG.
+		// Replaces size and pixels with the decoded PNG or JPEG; false, leaving the texture as it was, when data is neither.
 		public bool LoadImage(byte[] data)
 		{
-			Png png;
-			try { png = Png.Open(data, (IChunkVisitor)null); }
+			ImageResult img;
+			try { img = ImageResult.FromMemory(data, ColorComponents.RedGreenBlueAlpha); }
 			catch (Exception) { return false; }
-			width = png.Width;
-			height = png.Height;
-			alpha = png.HasAlphaChannel;
+			width = img.Width;
+			height = img.Height;
+			alpha = img.SourceComp == ColorComponents.GreyAlpha || img.SourceComp == ColorComponents.RedGreenBlueAlpha;
 			pixels = new Color32[width * height];
+			byte[] d = img.Data;
 			for (int y = 0; y < height; y++)
 				for (int x = 0; x < width; x++)
 				{
-					Pixel p = png.GetPixel(x, y);
-					pixels[(height - 1 - y) * width + x] = new Color32(p.R, p.G, p.B, p.A);
+					int i = ((height - 1 - y) * width + x) * 4;
+					pixels[y * width + x] = new Color32(d[i], d[i + 1], d[i + 2], d[i + 3]);
 				}
 			return true;
 		}
