@@ -45,6 +45,11 @@ public class ChallengeReward : MonoBehaviour
 		// star_reward_num holds the star_count of the last claimed reward, so it selects the next
 		// tier to show.
 		_starReward = GameController.GetInstance().GlobalModel.GetStarReward(Singleton<GameContext>.Instance.star_reward_num);
+		if (_starReward == null)
+		{
+			flashBox.EnableLight(false);
+			return;
+		}
 		lbProgress.text = curNum + "/[FBB71D]" + _starReward.star_count;
 		
 		// Fill ratio clamped to 0..1, then scaled by 0.983 so a full bar stays inside its frame.
@@ -63,7 +68,7 @@ public class ChallengeReward : MonoBehaviour
 			Singleton<GameContext>.Instance.star_reward_num = _starReward.star_count;
 			UpdateStars();
 		}
-		else
+		else if (_starReward != null)
 		{
 			
 			// Preview only. An item already owned, or on low-spec devices for skills and

@@ -87,11 +87,12 @@ public class DailyBallCollect : MonoBehaviour {
             _uiSprite.color = new Color(100.0f / 255, 80.0f / 255, 80.0f / 255, 1);
         }
         
-        // At the cap, collection stops accruing, so the countdown is stopped and the "finished"
-        // label is shown.
+        // At the cap, collection stops accruing, so the countdown is stopped, no partial interval
+        // is left, and the "finished" label is shown.
         if (num >= 5)
         {
             num = 5;
+            time = 0;
             ballCount.text = "x5";
             nextTime.text = "00:00";
             StopCoroutine("CountDown");

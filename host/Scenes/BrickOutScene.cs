@@ -26,6 +26,7 @@ static class BrickOutScene
 		gm.brickRoot = Go("Bricks", null);
 		gm.ballObject = Asset("ball", Prefabs.Ball);
 		Go("GameLoading", null, typeof(GameLoading));
+		Go("GameProduceManager", null, typeof(GameProduceManager));
 		GridMap grid = C<GridMap>("GridMap", null);
 		grid.m_mapWidth = grid.m_mapHeight = 20;
 		Prefabs.Solid("Operating", null, 0, new Vector3(0, 0, -19), new Vector3(1, 0.1f, 1));

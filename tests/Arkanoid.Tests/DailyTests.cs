@@ -88,6 +88,19 @@ public class DailyTests
         Assert.Matches(@"^01:[01]\d$", Text("daily_ball_nexttime"));
         run.Do("click daily_ball_collect");
         Assert.Equal(balls + 7, Ctx.ball_01_count);
+
+        // The fifth ball comes while the tab is away; collecting then starts a whole interval.
+        Ctx.lastcollecttime = WSTimer.CurrentTimeTicks() - 1785 * TimeSpan.TicksPerSecond;
+        run.Do("click main_page_playbutton");
+        run.Do("click main_page_shopbutton");
+        Assert.Equal("x4", Text("daily_ball_count"));
+        run.Do("click main_page_playbutton");
+        run.Do("wait 20");
+        run.Do("click main_page_shopbutton");
+        run.Do("click daily_ball_collect");
+        run.Do("wait 1");
+        Assert.Equal(balls + 12, Ctx.ball_01_count);
+        Assert.Matches(@"^(06:00|05:5\d)$", Text("daily_ball_nexttime"));
     }
 
     [Fact]

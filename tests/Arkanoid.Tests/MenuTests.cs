@@ -42,4 +42,22 @@ public class MenuTests
         Assert.False(run.Host.Execute("click exit_panel_yes"));
         Assert.True(EngineLoop.QuitRequested);
     }
+
+    [Fact]
+    public void EveryStarRewardIsClaimedInTurnAndNoneLeftThrowsNothing()
+    {
+        using var run = new HostRun();
+        run.Start();
+        ModelTest m = GameController.GetInstance().GlobalModel;
+        foreach (var c in m.GetChallengeMaps()) { c.star1_get = c.star2_get = c.star3_get = true; m.model.InsertOrUpdate(c); }
+        GameContext.Instance.tutorialstep = 13;
+        run.Do("click main_page_challenge");
+        string log = "";
+        for (int i = 0; i < 7; i++) log += run.Do("click challenge_reward_icon") + run.Do("click reward_okbutton");
+        Assert.Equal(24, GameContext.Instance.star_reward_num);
+        Assert.True(GameContext.Instance.skill_02_unlock && m.GetBallInfo("ball_03").unlock);
+        log += run.Start() + run.Do("click main_page_playbutton") + run.Do("click main_page_challenge") + run.Do("click challenge_reward_icon");
+        Assert.True(MainUIManager.Instance.panelChallenge.active);
+        Assert.DoesNotContain("Exception", log);
+    }
 }

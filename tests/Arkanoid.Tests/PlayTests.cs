@@ -8,10 +8,11 @@ using Xunit;
 public class PlayTests
 {
     // Starts the game and plays a challenge level as the loading panel opens it.
-    static HostRun Play(string id)
+    static HostRun Play(string id, System.Action before = null)
     {
         var run = new HostRun();
         run.Start();
+        before?.Invoke();
         GameContext.Instance.showgametutorial = false;
         SceneManager.Instance.SetSceneParam("BrickOut", new MySceneParam("ChallengeMap", Level(id)));
         LoadingPanel.Instance.ShowLoading("BrickOut");
@@ -57,6 +58,16 @@ public class PlayTests
         Assert.False(rp.panelFail.active);
         Assert.Equal(1, BallUtils.GetCurBallCount());
         Assert.False(GameManager.GetInstance().IsBallFired());
+    }
+
+    [Fact]
+    public void ABuildQueuedBeforeALevelArrivesWhileItIsPlayed()
+    {
+        using var run = Play("challenge_01", () => DataMamager.Instance.ProduceBall("ball_01", 0));
+        int balls = GameContext.Instance.ball_01_count;
+        run.Do("wait 60");
+        Assert.Equal("BrickOut", Application.loadedLevelName);
+        Assert.Equal(balls + 1, GameContext.Instance.ball_01_count);
     }
 
     [Fact]

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using jalriNor.Excel;
 using jalriNor.Unity;
 using jalriNor.Unity.Scenes;
 using UnityEngine;
@@ -74,12 +73,15 @@ public class TutorialTests
         using var run = Run();
         Ctx.showgametutorial = Ctx.showdaily = false;
         Ctx.tutorialstep = 13;
-        SceneManager.Instance.SetSceneParam("BrickOut", new MySceneParam("ChallengeMap", GameController.GetInstance().GlobalModel.GetChallengeMaps()[0]));
+        var model = GameController.GetInstance().GlobalModel;
+        foreach (var c in model.GetChallengeMaps().Skip(1)) { c.star1_get = c.star2_get = c.star3_get = true; model.model.InsertOrUpdate(c); }
+        SceneManager.Instance.SetSceneParam("BrickOut", new MySceneParam("ChallengeMap", model.GetChallengeMaps()[0]));
         LoadingPanel.Instance.ShowLoading("BrickOut");
         run.Do("wait 6");
         ResultPage rp = (ResultPage)UnityEngine.Object.FindObjectOfType(typeof(ResultPage));
         Assert.True(Ctx.showrate);
         rp.ShowSuccess(true, false, false, 60, 0);
+        Assert.True(model.GetSpecialItem("gem_special_sale").triggered);
         run.Do("click result_returnbutton");
         Assert.True(rp.panelRate.active && !rp.panelSuccess.active && !Ctx.showrate);
         Assert.Contains("platform: Rate ", run.Do("click rate_panel_btn_rate"));
@@ -88,6 +90,8 @@ public class TutorialTests
         run.Do("wait 6");
         Assert.Equal("Main", Application.loadedLevelName);
         Assert.True(MainUIManager.Instance.panelChallenge.active);
+        run.Do("click main_page_special");
+        Assert.Equal("Gem Sale", GameObject.Find("special_row_name").GetComponent<UILabel>().text);
     }
 
     [Fact]
@@ -99,13 +103,11 @@ public class TutorialTests
         {
             run.Host.Start(run.Dir);
             var model = GameController.GetInstance().GlobalModel;
-            ChallengeInfo last = model.GetChallengeMaps().Last();
-            for (int i = 9; i <= 20; i++)
-                model.model.InsertOrUpdate(new ChallengeInfo { id = "challenge_" + i, id_order = i, is_locked = true, map_info = last.map_info });
             run.Do("wait 8");
             Assert.Equal("MainTorteNia", Application.loadedLevelName);
             var list = UnityEngine.Object.FindObjectOfType(typeof(LoadChallengeMap)) as LoadChallengeMap;
             Assert.Equal(15, list.transform.childCount);
+            Assert.Equal(18, model.GetChallengeMaps().Count);
             Assert.True(model.GetChallengeMaps().All(c => !c.is_locked));
             run.Do("click challenge_03");
             run.Do("wait 6");

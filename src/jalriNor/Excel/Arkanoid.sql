@@ -40,7 +40,17 @@ INSERT INTO ChallengeInfo (id,id_order,is_locked,map_info,reward,reward_complete
 ('challenge_05',5,1,'ArkanoidMap,Speed Trap,Team,D1e2e3e4e5e6e7e8e9eaebecedeeefegeheie3c5c7c9cbcdcfchc,E1i2i3i4i5i6i7i8i9iaibicidieifigihiii1hih1gig1fif,R4geg,U9g',40,5,30,0,0,0,1,1),
 ('challenge_06',6,1,'ArkanoidMap,Magnet Field,Team,F2e3e4e5e6e7e8e9eaebecedeeefegehe2c5c8cbcechc,G2i3i4i5i6i7i8i9iaibicidieifigihi2hhh2ghg2fhf,L5geg,N9g',0,0,30,0,0,0,1,1),
 ('challenge_07',7,1,'ArkanoidMap,Fortress,Team,H4f5f6f7f8fbfcfdfefff4efe4d5d6d7d8dbdcdddedfd,I0j1j2j3j4j5j6j7j8j9jajbjcjdjejfjgjhjijjj0iji0hjh0gjg0fjf0eje0djd0cjc0b1b2b3b4b5b6bdbebfbgbhbibjb,O4heh,Q9c,Tee,U9h',60,8,40,0,0,0,1,1),
-('challenge_08',8,1,'ArkanoidMap,Last Stand,Team,I496989b9d9f9,J0e1e2e3e4e5e6e7ecedeeefegeheieje0djd0cjc0b1b2b3b6b7b8b9babbbcbdbgbhbibjb,K0j1j2j3j4j5j6j7j8j9jajbjcjdjejfjgjhjijjj0iji0hjh0gjg0fjf,M4geg,S9d,T9g,U9i',80,10,40,0,0,0,1,1);
+('challenge_08',8,1,'ArkanoidMap,Last Stand,Team,I496989b9d9f9,J0e1e2e3e4e5e6e7ecedeeefegeheieje0djd0cjc0b1b2b3b6b7b8b9babbbcbdbgbhbibjb,K0j1j2j3j4j5j6j7j8j9jajbjcjdjejfjgjhjijjj0iji0hjh0gjg0fjf,M4geg,S9d,T9g,U9i',80,10,40,0,0,0,1,1),
+('challenge_09',9,1,'ArkanoidMap,Twin Gates,Team,G2h3h4h5h6h7h8hbhchdhehfhghhh2d3d4d6d7d8dbdcdddfdgdhd,H2g8gbghg2f8fbfhf2e8ebehe,Pef,R5beb,T5f',0,0,45,0,0,0,1,1),
+('challenge_10',10,1,'ArkanoidMap,Gem Vault,Team,H5g6g7g8g9gagbgcgdgeg5fef5eee5d6d7d8dbdcddded,I2i3i4i5i6i7i8i9iaibicidieifigihi2hhh2ghg2fhf2ehe2dhd2chc2b3b4b5b6b7b8bbbcbdbebfbgbhb,T8ebe,U9faf',100,10,45,0,0,0,1,1),
+('challenge_11',11,1,'ArkanoidMap,Checkers,Team,G1i5i9idihi2h6hahehih1g5g9gdghg2f6fafefif1e5edehe2d6dadedid,H3i7ibifiji0h4h8hchgh3g7gbgfgjg0f4f8fcfgf3e7ebefeje0d4d8dcdgd,N4cfc,T9e',0,0,50,0,0,0,1,1),
+('challenge_12',12,1,'ArkanoidMap,Healing Ring,Team,J6i7i8i9iaibicidi4h5hehfh3ggg2fhf2ehe3dgd4c5cecfc6b7b8b9babbbcbdb,N7gcg,O7dcd,T7ece,U9faf',120,12,50,0,0,0,1,1),
+('challenge_13',13,1,'ArkanoidMap,Pyramid,Team,I8i9iaibi7h8h9hahbhch,J6g7g8g9gagbgcgdg5f6f7f8f9fafbfcfdfef,K4e5e6e7e8e9eaebecedeeefe3d4d5d6d7d8d9dadbdcdddedfdgd,L2chc,T9jaj',0,0,55,0,0,0,1,1),
+('challenge_14',14,1,'ArkanoidMap,Crossroads,Team,J9jaj9iai9hah9gag9dad9cac9bab,K0f1f2f3f4f5f6f7f8fbfcfdfefffgfhfifjf0e1e2e3e4e5e6e7e8ebecedeeefegeheieje,M3hgh,S3cgc,T9eae,U9faf',140,14,55,0,0,0,1,1),
+('challenge_15',15,1,'ArkanoidMap,Diamond,Team,I9hah8gbg7fcf8ebe9dad,J9iai8hbh7gcg6fdf7ece8dbd9cac,K9jaj8ibi7hch6gdg5fef6ede7dcd8cbc9bab,Q4afa,T9faf',0,0,60,0,0,0,1,1),
+('challenge_16',16,1,'ArkanoidMap,Twin Towers,Team,I3d4d5d6dddedfdgd3c4c5c6cdcecfcgc,J3f4f5f6fdfefffgf3e4e5e6edeeefege,K3j4j5j6jdjejfjgj3i6idigi3h6hdhgh3g4g5g6gdgegfggg,M4ifi,O5iei,S9eae,T4hfh,U5heh',160,16,60,0,0,0,1,1),
+('challenge_17',17,1,'ArkanoidMap,Labyrinth,Team,Iai2h3h4h5h6h7h8hahchdhehfhghhh2g8gcghg2f8f9fafbfcfhf2e8ecehe2d3d4d6d7d8dadcdddedgdhdac,J0j1j2j3j4j5j6j7j8j9jajbjcjdjejfjgjhjijjj0iji0hjh0gjg0fjf0eje0djd0cjc0b1b2b3b4b5b6b7b8bcbdbebfbgbhbibjb,M4f,Sef,T5fff',0,0,65,0,0,0,1,1),
+('challenge_18',18,1,'ArkanoidMap,Citadel,Team,I8d9dadbd8cbc8b9babbb,J2e3e4e5eeefegehe2d4d5dedfdhd2c3c4c5cecfcgchc,K0j1j2j3j4j5j6j7j8j9jajbjcjdjejfjgjhjijjj0i4ifiji0h1h2h3h4h7h8h9hahbhchfhghhhihjh7gcg7f8f9fafbfcf,M1iii,N9cac,O2ihi,Q3dgd,S3igi,T9gag,U8gbg',200,20,65,0,0,0,1,1);
 INSERT INTO Skill (id,name,type,description,lv,price,price_type,time) VALUES
 ('skill_01','Bomb',1,'The ball blasts the bricks around it.',1,80,'gem',0),
 ('skill_02','MultiBalls',2,'The ball splits into three.',1,120,'gem',10),
