@@ -46,10 +46,7 @@ public class ChallengeReward : MonoBehaviour
 		// tier to show.
 		_starReward = GameController.GetInstance().GlobalModel.GetStarReward(Singleton<GameContext>.Instance.star_reward_num);
 		if (_starReward == null)
-		{
-			flashBox.EnableLight(false);
 			return;
-		}
 		lbProgress.text = curNum + "/[FBB71D]" + _starReward.star_count;
 		
 		// Fill ratio clamped to 0..1, then scaled by 0.983 so a full bar stays inside its frame.
