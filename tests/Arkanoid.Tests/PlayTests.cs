@@ -8,7 +8,7 @@ using Xunit;
 public class PlayTests
 {
     // Starts the game and plays a challenge level as the loading panel opens it.
-    static HostRun Play(string id, System.Action before = null)
+    internal static HostRun Play(string id, System.Action before = null)
     {
         var run = new HostRun();
         run.Start();
@@ -23,7 +23,7 @@ public class PlayTests
 
     static jalriNor.Excel.ChallengeInfo Level(string id) { return GameController.GetInstance().GlobalModel.GetChallengeMaps().First(c => c.id == id); }
 
-    static ResultPage Page() { return (ResultPage)Object.FindObjectOfType(typeof(ResultPage)); }
+    internal static ResultPage Page() { return (ResultPage)Object.FindObjectOfType(typeof(ResultPage)); }
 
     [Fact]
     public void ALaunchedBallBreaksBricksAndBreakingTheBaseEarnsTheSecondStar()

@@ -1,5 +1,4 @@
 using System.Linq;
-using jalriNor.Unity.Scenes;
 using UnityEngine;
 using Xunit;
 
@@ -9,16 +8,12 @@ public class SkillsTests
     // Starts the game with every skill unlocked and SKILL chosen, and opens a challenge level.
     static HostRun Play(string id, string skill = "skill_04")
     {
-        var run = new HostRun();
-        run.Start();
-        GameContext c = GameContext.Instance;
-        c.showgametutorial = false;
-        c.skill_01_unlock = c.skill_02_unlock = c.skill_03_unlock = c.skill_04_unlock = true;
-        c.skill_name = skill;
-        SceneManager.Instance.SetSceneParam("BrickOut", new MySceneParam("ChallengeMap", GameController.GetInstance().GlobalModel.GetChallengeMaps().First(m => m.id == id)));
-        LoadingPanel.Instance.ShowLoading("BrickOut");
-        run.Do("wait 6");
-        return run;
+        return PlayTests.Play(id, () =>
+        {
+            GameContext c = GameContext.Instance;
+            c.skill_01_unlock = c.skill_02_unlock = c.skill_03_unlock = c.skill_04_unlock = true;
+            c.skill_name = skill;
+        });
     }
 
     static float Gauge() { return SkillManager.GetInstance().circleProgress.sprite.fillAmount; }

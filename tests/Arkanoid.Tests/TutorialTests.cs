@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using jalriNor.Unity;
-using jalriNor.Unity.Scenes;
 using UnityEngine;
 using Xunit;
 
@@ -70,15 +69,15 @@ public class TutorialTests
     [Fact]
     public void AfterAWinTheRatePromptAsksThePlatformAndLaterGoesHome()
     {
-        using var run = Run();
-        Ctx.showgametutorial = Ctx.showdaily = false;
-        Ctx.tutorialstep = 13;
+        using var run = PlayTests.Play("challenge_01", () =>
+        {
+            Ctx.showdaily = false;
+            Ctx.tutorialstep = 13;
+            var m = GameController.GetInstance().GlobalModel;
+            foreach (var c in m.GetChallengeMaps().Skip(1)) { c.star1_get = c.star2_get = c.star3_get = true; m.model.InsertOrUpdate(c); }
+        });
         var model = GameController.GetInstance().GlobalModel;
-        foreach (var c in model.GetChallengeMaps().Skip(1)) { c.star1_get = c.star2_get = c.star3_get = true; model.model.InsertOrUpdate(c); }
-        SceneManager.Instance.SetSceneParam("BrickOut", new MySceneParam("ChallengeMap", model.GetChallengeMaps()[0]));
-        LoadingPanel.Instance.ShowLoading("BrickOut");
-        run.Do("wait 6");
-        ResultPage rp = (ResultPage)UnityEngine.Object.FindObjectOfType(typeof(ResultPage));
+        ResultPage rp = PlayTests.Page();
         Assert.True(Ctx.showrate);
         rp.ShowSuccess(true, false, false, 60, 0);
         Assert.True(model.GetSpecialItem("gem_special_sale").triggered);
@@ -97,14 +96,10 @@ public class TutorialTests
     [Fact]
     public void EscapeUnderTheIdleAimingHintPausesResumesAndAfterAWinOpensTheRatePrompt()
     {
-        using var run = Run();
-        Ctx.showgametutorial = false;
-        Ctx.tutorialstep = 13;
-        SceneManager.Instance.SetSceneParam("BrickOut", new MySceneParam("ChallengeMap", GameController.GetInstance().GlobalModel.GetChallengeMaps()[0]));
-        LoadingPanel.Instance.ShowLoading("BrickOut");
-        run.Do("wait 12");
+        using var run = PlayTests.Play("challenge_01", () => Ctx.tutorialstep = 13);
+        run.Do("wait 6");
         GameManager gm = GameManager.GetInstance();
-        ResultPage rp = (ResultPage)UnityEngine.Object.FindObjectOfType(typeof(ResultPage));
+        ResultPage rp = PlayTests.Page();
         Assert.True(TutorialGame.Instance.goFinger.active);
         run.Do("key Escape");
         Assert.True(gm.IsPause() && rp.panelPauseChallenge.active);
@@ -139,7 +134,7 @@ public class TutorialTests
             run.Do("click challenge_03");
             run.Do("wait 6");
             Assert.Equal("BrickOut", Application.loadedLevelName);
-            Assert.Equal("LEVEL 3", ((ResultPage)UnityEngine.Object.FindObjectOfType(typeof(ResultPage))).lbLevel.text);
+            Assert.Equal("LEVEL 3", PlayTests.Page().lbLevel.text);
             run.Do("key Escape");
             run.Do("wait 4");
             Assert.Equal("MainTorteNia", Application.loadedLevelName);
