@@ -113,14 +113,7 @@ static class BrickOutScene
 		Buttons(rp.panelRate = Panel("rate_panel", r), "rate_panel_btn_rate", "Rate", "rate_panel_btn_later", "Later");
 		rp.panelReward = Panel("reward_panel", r);
 		rp.panelShop = Panel("shop_panel", r, typeof(UpdateSpecial));
-		GameObject box = Panel("shop_scroll", rp.panelShop, typeof(UIScrollView), typeof(SpringPanel));
-		box.GetComponent<SpringPanel>().enabled = false;
-		SpecialItems si = rp.panelShop.GetComponent<UpdateSpecial>().specialItems = C<SpecialItems>("shop_list", box, typeof(UITable));
-		si.uiTable = si.GetComponent<UITable>();
-		si.container = box.GetComponent<UIPanel>();
-		si.specialTitle = Lb("shop_special_title", si.gameObject, "Special Sale").gameObject;
-		si.specialLine = Sp("shop_special_line", si.gameObject).gameObject;
-		si.specialGo = (GameObject)Resources.Load("host/shop_group_003");
+		ShopList(rp.panelShop, typeof(SpringPanel)).transform.parent.GetComponent<SpringPanel>().enabled = false;
 	}
 
 	static MeshFilter[] Meshes(MeshManager mm, string key, int n)

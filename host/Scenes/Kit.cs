@@ -71,6 +71,30 @@ static class Kit
 		return s.gameObject;
 	}
 
+	// The shop's offer list: a clipped scroll view holding the table that SpecialItems fills with clones of the Main scene's offer row.
+	public static SpecialItems ShopList(GameObject shopPanel, params Type[] scroll)
+	{
+		GameObject box = Panel("shop_scroll", shopPanel, scroll.Prepend(typeof(UIScrollView)).ToArray());
+		SpecialItems si = shopPanel.GetComponent<UpdateSpecial>().specialItems = C<SpecialItems>("shop_list", box, typeof(UITable));
+		si.uiTable = si.GetComponent<UITable>(); si.container = box.GetComponent<UIPanel>();
+		si.specialTitle = Lb("shop_special_title", si.gameObject, "Special Sale").gameObject;
+		si.specialLine = Sp("shop_special_line", si.gameObject).gameObject;
+		si.specialGo = (GameObject)Resources.Load("host/shop_group_003");
+		return si;
+	}
+
+	// The six gem packs of the shop.
+	public static void GemPacks(GameObject parent)
+	{
+		for (int i = 1; i <= 6; i++)
+		{
+			GemButton g = C<GemButton>("shop_gem_0" + i, parent, typeof(NGUIClick));
+			g.stringID = "Golds_0" + i;
+			g.lbGemNum = Lb("shop_gem_count", g.gameObject);
+			g.lbDollar = Lb("shop_gem_price", g.gameObject);
+		}
+	}
+
 	// A prefab reference held by a scene object: an asset, never awake itself, cloned by the scripts.
 	public static GameObject Asset(string key, Func<GameObject> build)
 	{

@@ -33,7 +33,9 @@ static class MainScene
 		ui.BottomBar = Panel("main_page_bottombar", root);
 		ui.Tabs = new List<GameObject>();
 		string[] tabs = { "shop", "ball", "play", "option", "moregame" }, captions = { "Bonus", "Ball", "Play", "Option", "More" };
-		for (int i = 0; i < 5; i++) ui.Tabs.Add(Tab(ui.BottomBar, i, tabs[i], captions[i]));
+		UIFont blue = Asset("outlineblue", () => Go("outlineblue", null, typeof(UIFont))).GetComponent<UIFont>();
+		UIFont yellow = Asset("outlineyellow", () => Go("outlineyellow", null, typeof(UIFont))).GetComponent<UIFont>();
+		for (int i = 0; i < 5; i++) ui.Tabs.Add(Tab(ui.BottomBar, i, tabs[i], captions[i], blue, yellow));
 		Lb("main_page_moregame_new", Sp("main_page_moregame_red", ui.Tabs[4], "red", typeof(MoreGameRed)).gameObject, "new");
 		ui.btnBack = Btn("main_page_backbutton", root, "Back");
 		ui.panelLevelMenu = Panel("level_menu", root);
@@ -87,8 +89,6 @@ static class MainScene
 		info.imgLogo = Sp("level_entry_logo", li).gameObject;
 
 		ui.panelBall = Panel("ball_panel", root, typeof(BallFactoryUI));
-		BallFactoryUI bf = ui.panelBall.GetComponent<BallFactoryUI>();
-		bf.btnSkills = new SkillSelectButton[0]; bf.btnBalls = new BallButton[0]; bf.btnProduces = new BallProduce[0];
 		BallInfoManager bi = C<BallInfoManager>("ball_info_panel", root, typeof(UIPanel));
 		ui.panelBallInfo = bi.gameObject;
 		bi.mainUIManager = ui;
@@ -119,12 +119,8 @@ static class MainScene
 		Btn("option_closebutton", op.gameObject);
 
 		ui.panelShop = Panel("shop_panel", root, typeof(UpdateSpecial));
-		SpecialItems sit = List<SpecialItems>(ui.panelShop, "shop", out box);
-		ui.specialItems = ui.panelShop.GetComponent<UpdateSpecial>().specialItems = sit;
-		sit.uiTable = sit.GetComponent<UITable>(); sit.container = box.GetComponent<UIPanel>();
-		sit.specialTitle = Lb("shop_special_title", sit.gameObject, "Special Sale").gameObject;
-		sit.specialLine = Sp("shop_special_line", sit.gameObject).gameObject;
-		sit.specialGo = Asset("shop_group_003", SpecialRow);
+		Resources.Register("host/shop_group_003", SpecialRow);
+		ui.specialItems = ShopList(ui.panelShop, typeof(SpringPanel));
 		specialManager sm = C<specialManager>("special_panel", root, typeof(UIPanel));
 		ui.panelSpecial = sm.gameObject;
 		GameObject s = sm.gameObject;
@@ -171,7 +167,7 @@ static class MainScene
 	}
 
 	// A bottom-bar tab: MainButton's picture, background, caption and arrows, and the layouts it swaps between.
-	static GameObject Tab(GameObject bar, int i, string key, string caption)
+	static GameObject Tab(GameObject bar, int i, string key, string caption, UIFont blue, UIFont yellow)
 	{
 		GameObject t = Btn("main_page_" + key + "button", bar, null, typeof(UIAnchor), typeof(UIStretch));
 		float x = 0.1f + 0.2f * i;
@@ -187,8 +183,8 @@ static class MainScene
 		b.lbButtonName = Lb("main_page_" + key + "_label", t, caption);
 		b.leftArrow = Sp("main_page_" + key + "_left", t, "arrow").gameObject;
 		b.rightArrow = Sp("main_page_" + key + "_right", t, "arrow").gameObject;
-		b.outlineblueFont = Asset("outlineblue", () => Go("outlineblue", null, typeof(UIFont))).GetComponent<UIFont>();
-		b.outlineyellowFont = Asset("outlineyellow", () => Go("outlineyellow", null, typeof(UIFont))).GetComponent<UIFont>();
+		b.outlineblueFont = blue;
+		b.outlineyellowFont = yellow;
 		b.onAnchor = new Vector2(x, 0.5481928f); b.leftAnchor = new Vector2(x - 0.05f, 0.5f); b.rightAnchor = new Vector2(x + 0.05f, 0.5f);
 		b.onStretch = new Vector2(0.2842324f, 0.9036145f); b.offStretch = new Vector2(0.1825726f, 0.8072289f);
 		b.onPicAnchor = new Vector2(0.5f, 0.6f); b.offPicAnchor = new Vector2(0.5f, 0.5f);
@@ -196,10 +192,10 @@ static class MainScene
 		return t;
 	}
 
-	// A scrolling list (a level list has its own back button): a clipped panel with a scroll view and spring, holding the table that the list script fills.
+	// A level list: its back button, and a clipped panel with a scroll view and spring holding the table that the list script fills.
 	static T List<T>(GameObject panel, string key, out GameObject box) where T : Component
 	{
-		if (key != "shop") Btn("level_backbutton", panel, "Back");
+		Btn("level_backbutton", panel, "Back");
 		box = Panel(key + "_scroll", panel, typeof(UIScrollView), typeof(SpringPanel));
 		return C<T>(key + "_list", box, typeof(UITable));
 	}

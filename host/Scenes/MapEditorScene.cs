@@ -56,19 +56,8 @@ public static class MapEditorScene
 		bm.panelReward = Panel("reward_panel", root);
 		bm.panelReward.SetActive(false);
 		bm.shopPanel = Panel("shop_panel", root, typeof(UpdateSpecial));
-		GameObject box = Panel("shop_scroll", bm.shopPanel, typeof(UIScrollView));
-		SpecialItems si = bm.shopPanel.GetComponent<UpdateSpecial>().specialItems = C<SpecialItems>("shop_list", box, typeof(UITable));
-		si.uiTable = si.GetComponent<UITable>(); si.container = box.GetComponent<UIPanel>();
-		si.specialTitle = Lb("shop_special_title", si.gameObject, "Special Sale").gameObject;
-		si.specialLine = Sp("shop_special_line", si.gameObject).gameObject;
-		si.specialGo = (GameObject)Resources.Load("host/shop_group_003"); // the Main scene's offer row
-		for (int i = 1; i <= 6; i++)
-		{
-			GemButton g = C<GemButton>("shop_gem_0" + i, bm.shopPanel, typeof(NGUIClick));
-			g.stringID = "Golds_0" + i;
-			g.lbGemNum = Lb("shop_gem_count", g.gameObject);
-			g.lbDollar = Lb("shop_gem_price", g.gameObject);
-		}
+		ShopList(bm.shopPanel);
+		GemPacks(bm.shopPanel);
 		bm.shopPanel.SetActive(false);
 	}
 

@@ -1,6 +1,7 @@
 // The Resources prefabs a level loads: one brick per building id, the balls, the falling items, the walls, the effect pool and the effects.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Reflection;
 using UnityEngine;
 using static Kit;
@@ -10,9 +11,9 @@ static class Prefabs
 	public static void Register()
 	{
 		foreach (FieldInfo f in typeof(BricksURL).GetFields())
-			if (f.FieldType == typeof(string)) { string id = f.Name; Resources.Register(BricksURL.GetURL(id), () => Brick(id)); }
-		foreach (string url in BricksURL.magic_items) { string u = url; Resources.Register(u, () => Item(u.Substring(u.LastIndexOf('/') + 1))); }
-		foreach (string url in BricksURL.balls) { string u = url; Resources.Register(u, () => Go(u.Substring(u.LastIndexOf('/') + 1), null, typeof(TrailRenderer))); }
+			if (f.FieldType == typeof(string)) { string id = f.Name, url = BricksURL.GetURL(id); Resources.Register(url, () => Brick(id, url)); }
+		foreach (string url in BricksURL.magic_items) { string u = url; Resources.Register(u, () => Item(Path.GetFileName(u))); }
+		foreach (string url in BricksURL.balls) { string u = url; Resources.Register(u, () => Go(Path.GetFileName(u), null, typeof(TrailRenderer))); }
 		Resources.Register("ForTorteNia/ShadowPiece", () => new GameObject("ShadowPiece"));
 		Resources.Register("Prefabs/Prefabs_VELRELOR/yinying-fasheqi", () => new GameObject("yinying-fasheqi"));
 		Resources.Register("Prefabs/Prefabs_VELRELOR/Camera/ScanCamera", () => Go("ScanCamera", null, typeof(Camera), typeof(ScanCamera)));
@@ -36,12 +37,11 @@ static class Prefabs
 	}
 
 	// A building: its class by id (heal towers have none of their own), a unit box on layer Brick, wear meshes, a collector's gems.
-	static GameObject Brick(string id)
+	static GameObject Brick(string id, string url)
 	{
 		Type t = id == "base_01" ? typeof(BaseTower) : id == "collector_01" ? typeof(GoldCollecter) : id.Contains("magic") ? typeof(MagneticTower)
 			: id.Contains("item") ? typeof(ItemTower) : id.Contains("speed") ? typeof(SpeedTower) : typeof(Brick);
-		string url = BricksURL.GetURL(id);
-		GameObject go = Go(url.Substring(url.LastIndexOf('/') + 1), null, typeof(BoxCollider));
+		GameObject go = Go(Path.GetFileName(url), null, typeof(BoxCollider));
 		go.layer = 9;
 		go.tag = "brick";
 		Brick b = (Brick)go.AddComponent(t);
@@ -111,7 +111,7 @@ static class Prefabs
 		p.skillMaterials = mats(4);
 		p.skillItemMaterials = mats(4);
 		p.ShadowPiece = new GameObject("ShadowPiece");
-		p.BallEffects = Array.ConvertAll(BricksURL.balls, u => Go(u.Substring(u.LastIndexOf('/') + 1), null, typeof(TrailRenderer), typeof(ParticleSystem)));
+		p.BallEffects = Array.ConvertAll(BricksURL.balls, u => Go(Path.GetFileName(u), null, typeof(TrailRenderer), typeof(ParticleSystem)));
 		p.smashCollider = Go("smashCollider", null, typeof(Rigidbody), typeof(BoxCollider), typeof(SmashBall));
 		p.smashCollider.GetComponent<Rigidbody>().isKinematic = true;
 		BoxCollider sc = p.smashCollider.GetComponent<BoxCollider>();
