@@ -21,7 +21,6 @@ namespace UnityEngine
 		internal static bool inFrame;
 
 		public static bool QuitRequested { get; internal set; }
-		public static int FrameCount { get { return Time.frameCount; } }
 
 		public static void Run(float seconds)
 		{
@@ -76,17 +75,14 @@ namespace UnityEngine
 
 		static void Phase(string message, bool start = false)
 		{
-			if (!phaseCache.TryGetValue(message, out var cache)) phaseCache[message] = cache = new Dictionary<Type, Handler>();
 			foreach (Component c in live.ToArray())
 			{
-				Type t = c.GetType();
-				if (!cache.TryGetValue(t, out Handler h)) cache[t] = h = FindMethod(t, message, null);
+				Handler h = FindMethod(c.GetType(), message, null);
 				if (h == null && !start || c.destroyed || !c.awoken || c.started == start || !c.isEnabled || !c.go.activeInHierarchy) continue;
 				c.started = true;
 				if (h != null) Call(c, h, null);
 			}
 		}
-		static readonly Dictionary<string, Dictionary<Type, Handler>> phaseCache = new Dictionary<string, Dictionary<Type, Handler>>();
 
 		internal static void Protect(Action a)
 		{
