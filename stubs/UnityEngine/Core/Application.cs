@@ -34,7 +34,6 @@ namespace UnityEngine
 		public static void SetPersistentDataPath(string path) { dataDir = path; Directory.CreateDirectory(path); }
 
 		public static void LoadLevel(string name) { Load(name, Time.frameCount - 1); }
-		public static void LoadLevel(int index) { LoadLevel(sceneNames[index]); }
 		public static AsyncOperation LoadLevelAsync(string name) { return Load(name, Time.frameCount); }
 		static AsyncOperation Load(string name, int frame)
 		{

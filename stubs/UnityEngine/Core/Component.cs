@@ -15,7 +15,6 @@ namespace UnityEngine
 		internal virtual bool isEnabled { get { return true; } }
 		public Component GetComponent(Type type) { return go.GetComponent(type); }
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
-		public Component GetComponent(string type) { return go.GetComponent(type); }
 		public Component[] GetComponents(Type type) { return go.GetComponents(type); }
 		public T[] GetComponents<T>() { return go.GetComponents<T>(); }
 		public Component GetComponentInChildren(Type type) { return go.GetComponentInChildren(type); }
@@ -28,7 +27,6 @@ namespace UnityEngine
 		public Collider collider { get { return go.collider; } }
 		public Renderer renderer { get { return go.renderer; } }
 		public Camera camera { get { return go.camera; } }
-		public Animation animation { get { return go.animation; } }
 	}
 
 	public class Behaviour : Component
@@ -59,6 +57,5 @@ namespace UnityEngine
 			return EngineLoop.StartCoroutine(this, e, methodName);
 		}
 		public void StopCoroutine(string methodName) { EngineLoop.StopCoroutines(this, methodName); }
-		public void StopAllCoroutines() { EngineLoop.StopCoroutines(this, null); }
 	}
 }

@@ -7,7 +7,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Console.WriteLine(message ?? "Null"); }
-		public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
 		public static void LogError(object message) { Console.WriteLine("Error: " + (message is Exception e ? Describe(e) : message)); }
 		public static void LogException(Exception e) { LogError(e); }
 		static string Describe(Exception e)

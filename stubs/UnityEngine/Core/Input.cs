@@ -7,9 +7,7 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public int fingerId { get; internal set; }
 		public Vector2 position { get; internal set; }
-		public Vector2 deltaPosition { get; internal set; }
 		public TouchPhase phase { get; internal set; }
 	}
 
@@ -42,7 +40,6 @@ namespace UnityEngine
 		}
 		internal static void Reset() { pressed.Clear(); down.Clear(); up.Clear(); nextPos = pos = lastPos = Vector3.zero; nextHeld = held = wasHeld = false; }
 
-		public static bool GetKey(KeyCode k) { return down.Contains(k) || k == KeyCode.Mouse0 && held; }
 		public static bool GetKeyDown(KeyCode k) { return down.Contains(k) || k == KeyCode.Mouse0 && GetMouseButtonDown(0); }
 		public static bool GetKeyUp(KeyCode k) { return up.Contains(k) || k == KeyCode.Mouse0 && GetMouseButtonUp(0); }
 		public static Vector3 mousePosition { get { return pos; } }
@@ -54,7 +51,7 @@ namespace UnityEngine
 		{
 			if (index >= touchCount) throw new System.ArgumentException("Index out of bounds.");
 			TouchPhase ph = !wasHeld ? TouchPhase.Began : !held ? TouchPhase.Ended : pos != lastPos ? TouchPhase.Moved : TouchPhase.Stationary;
-			return new Touch { position = pos, deltaPosition = wasHeld ? pos - lastPos : Vector3.zero, phase = ph };
+			return new Touch { position = pos, phase = ph };
 		}
 	}
 }

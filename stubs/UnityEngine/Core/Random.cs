@@ -8,6 +8,5 @@ namespace UnityEngine
 		internal static void Reset() { rng = new System.Random(1); }
 		public static int Range(int min, int max) { return max > min ? rng.Next(min, max) : min; }
 		public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
-		public static float value { get { return (float)rng.NextDouble(); } }
 	}
 }
