@@ -39,8 +39,14 @@ public class DataMamager
 
     public void AddGem(int n)
     {
-        Ctx.gem_count = Math.Max(0, Ctx.gem_count + n);
+        ChangeGemCount(n);
         Changed();
+    }
+
+    // The count alone: the callers inside post GameContext once, when all their changes are made.
+    private static void ChangeGemCount(int n)
+    {
+        Ctx.gem_count = Math.Max(0, Ctx.gem_count + n);
     }
 
     public bool IsGemEnough(int n)
@@ -53,9 +59,14 @@ public class DataMamager
     /// </summary>
     public void AddBall(int lv, int n)
     {
+        ChangeBallCount(lv, n);
+        Changed();
+    }
+
+    private static void ChangeBallCount(int lv, int n)
+    {
         int count = Math.Max(0, BallUtils.GetBallCountByLevel(lv) + n);
         Ctx.SetKvPref("ball_0" + (lv >= 1 && lv <= 4 ? lv : 5) + "_count", count);
-        Changed();
     }
 
     public void AddCurBall(int d)
@@ -110,7 +121,7 @@ public class DataMamager
     {
         ProduceInfo info = Model.GetProducrInfo(id);
         n = Math.Min(n, info.count);
-        AddBall(BallUtils.GetBallLevelById(id), n);
+        ChangeBallCount(BallUtils.GetBallLevelById(id), n);
         info.count -= n;
         info.startTime = (WSTimer.GetTimeFromStr(info.startTime) + n * info.time * 10000000L).ToString();
         SaveProduce(info);
@@ -123,7 +134,7 @@ public class DataMamager
         {
             return;
         }
-        AddBall(BallUtils.GetBallLevelById(id), info.count);
+        ChangeBallCount(BallUtils.GetBallLevelById(id), info.count);
         info.count = 0;
         SaveProduce(info);
     }
@@ -175,10 +186,6 @@ public class DataMamager
                 Grant(r.item_id, r.item_count);
             }
         }
-        if (item.key == "double_gem")
-        {
-            Ctx.double_gem = true;
-        }
         item.is_bought = true;
         Model.model.InsertOrUpdate(item);
         EventManager.Instance.Post("SpecialRed");
@@ -194,7 +201,7 @@ public class DataMamager
     {
         if (id == "gem")
         {
-            AddGem(n);
+            ChangeGemCount(n);
         }
         else if (id == "double_gem")
         {
@@ -212,7 +219,7 @@ public class DataMamager
             }
             else
             {
-                AddBall(BallUtils.GetBallLevelById(id.Substring(0, 7)), n);
+                ChangeBallCount(BallUtils.GetBallLevelById(id.Substring(0, 7)), n);
             }
         }
         else
@@ -274,7 +281,7 @@ public class DataMamager
         else
         {
             int num = Model.GetItemInfo(id).price_count * 8 / 10;
-            AddGem(num);
+            ChangeGemCount(num);
             Show("gem", "gem2", num);
         }
         Changed();
@@ -322,7 +329,7 @@ public class DataMamager
         }
         else
         {
-            AddGem(info.reward_count);
+            ChangeGemCount(info.reward_count);
             Show("gem", "gem2", info.reward_count);
         }
         Changed();
