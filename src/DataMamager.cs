@@ -228,6 +228,15 @@ public class DataMamager
         }
     }
 
+    public void UnlockBuilding(string id, int price)
+    {
+        if (Spend(price))
+        {
+            UnlockBuilding(id);
+            Changed();
+        }
+    }
+
     private static void UnlockBuilding(string id)
     {
         Building b = Model.GetBuilding(id);

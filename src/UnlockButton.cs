@@ -37,10 +37,8 @@ public class UnlockButton : SingletonScript<UnlockButton>
 			BtnManager.Instance.shopPanel.GetComponent<UpdateSpecial>().UpdateUI();
 			return;
 		}
-		DataMamager.Instance.AddGem(-_price);
+		DataMamager.Instance.UnlockBuilding(_building.id, _price);
 		FlurryLogger.Instance.Gem_Spent("Unlock Building", _price.ToString());
-		_building.unlock = true;
-		GameController.GetInstance().GlobalModel.model.InsertOrUpdate(_building);
 		btnUnlock.SetActiveRecursively(false);
 		// The tile of this building is selected at once (ClickBrick.RefreshLock).
 		(FindObjectOfType(typeof(UIBricks)) as UIBricks).RefreshLock(_building);
