@@ -95,15 +95,15 @@ public class Ball : MonoBehaviour
     }
 
     /// <summary>
-    /// Loads stats from the config row. speed_raise is text and float.Parse throws on a malformed
-    /// value. ballSpeed is not reset here, so a new initialSpeed only applies after Awake or reset.
+    /// Loads stats from the config row. speed_raise is text with a dot, read whatever the device's
+    /// locale, and float.Parse throws on a malformed value. ballSpeed is not reset here, so a new initialSpeed only applies after Awake or reset.
     /// </summary>
     public void Init(jalriNor.Excel.BallInfo info)
     {
         BallLevel = info.lv;
         DamagePerHit = info.damage;
         initialSpeed = info.initial_speed;
-        SpeedRisePerCollision = float.Parse(info.speed_raise);
+        SpeedRisePerCollision = float.Parse(info.speed_raise, System.Globalization.CultureInfo.InvariantCulture);
         maxBallSpeed = info.max_speed;
     }
 

@@ -14,8 +14,8 @@ public class DebugInfo : MonoBehaviour
 	
 	void Start()
 	{
-		// The ball array is taken once here. Update reads entry 0, so at least one ball must exist
-		// from the first frame.
+		// The ball array is taken once here. Update reads entry 0 when there is a GameManager, so
+		// at least one ball must exist from the first frame.
 		gm = FindObjectOfType(typeof(GameManager)) as GameManager;
 		if (gm != null) {
 			balls = gm.GetBalls ();
@@ -29,7 +29,15 @@ public class DebugInfo : MonoBehaviour
 	
 	void Update()
 	{
-		currentSpeed = balls[0].ballSpeed;
+		if (balls != null)
+			currentSpeed = balls[0].ballSpeed;
+	}
+	
+	void OnDestroy()
+	{
+		Deadline deadline = FindObjectOfType(typeof(Deadline)) as Deadline;
+		if (deadline != null)
+			deadline.BallOutHandler -= this.OnBallOut;
 	}
 	
 	void OnGUI()

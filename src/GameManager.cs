@@ -118,7 +118,8 @@ public class GameManager : MonoBehaviour
 					float y = float.Parse(jsonData[i]["y"].ToString());
 					float z = float.Parse(jsonData[i]["z"].ToString());
 					Vector3 pos = new Vector3(x, y, z);
-					Brick brick = Instantiate(prefab, pos, Quaternion.identity) as Brick;
+					GameObject go = Instantiate(prefab, pos, Quaternion.identity) as GameObject;
+					AddBrick(go.GetComponent<Brick>());
 				}
 			}
 		}
@@ -996,6 +997,11 @@ public class GameManager : MonoBehaviour
 	public void ReStart()
 	{
 		_state = GameState.INIT;
+		isGameEnd = star1 = star2 = star3 = false;
+		foreach(Brick brick in _bricks)
+			Destroy(brick.gameObject);
+		foreach(Ball ball in m_balls)
+			Destroy(ball.gameObject);
 		InitBricks();
 		InitBalls();
 		m_balls[0].setInPlay( true );

@@ -11,7 +11,7 @@ public class GoldCollecter : Brick
 	public GameObject GemsObjs;
 	
 	//用于批处理显示宝石，
-	private List<GameObject> GemObjList;
+	private List<GameObject> GemObjList = new List<GameObject>();
 	private int currentGemIndex;
 	private float allGems; //整个场景宝石的个数
 	private int allCollectorNum; //整个组合体中，collector的个数

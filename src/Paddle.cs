@@ -120,8 +120,8 @@ public class Paddle : MonoBehaviour
 	
 	public Vector3 clampPosition(Vector3 p)
 	{
-		// The range depends on size, which Resize leaves unchanged. With size 5 and rightLimit 8,
-		// x stays within -5.5..5.5.
+		// The range depends on size, which Resize scales. With size 5 and rightLimit 8, x stays
+		// within -5.5..5.5.
 		Vector3 newPos = p;
 		//限定挡板的位置，不能超过两侧边框
 		if (p.x - size / 2f <= -rightLimit) {
@@ -265,6 +265,7 @@ public class Paddle : MonoBehaviour
 		// Multiplies the current x scale, so Resize(2) followed by Resize(0.5) returns to 1.
 		scale *= transform.localScale.x;
 		transform.localScale = new Vector3 (scale, 1f, 1f);
+		size = InitialSize * scale;
 
 	}
 

@@ -40,6 +40,22 @@ public class PlayTests
         b.OnHit(b.transform.position, 100);
         Assert.True(gm.star2 && !gm.star1);
         Assert.True(Page().gameStar2.active);
+        PlayerPrefs.SetString("Map", "[{\"id\":\"wall_01\",\"x\":0,\"y\":0.5,\"z\":0}]");
+        gm.LoadMapFromServer();
+        Assert.Equal(47, gm.GetBrickCount());
+    }
+
+    [Fact]
+    public void TheBallsSpeedRiseReadsTheSameUnderACommaLocale()
+    {
+        var culture = System.Globalization.CultureInfo.CurrentCulture;
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+        try
+        {
+            using var run = Play("challenge_01");
+            Assert.Equal(0.5f, GameManager.GetInstance().GetBalls()[0].SpeedRisePerCollision);
+        }
+        finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
     }
 
     [Fact]
@@ -83,6 +99,11 @@ public class PlayTests
         Assert.True(Level("challenge_01").star3_get);
         Assert.False(Level("challenge_02").is_locked);
         Assert.True(Level("challenge_03").is_locked);
+        gm.ReStart();
+        run.Do("wait 0.1");
+        Assert.Equal(49, Object.FindObjectsOfType(typeof(Brick)).Length);
+        Assert.Equal(5, Object.FindObjectsOfType(typeof(Ball)).Length);
+        Assert.False(gm.isGameEnd || gm.star1 || gm.star3);
 
         run.Do("click result_restartbutton");
         run.Do("wait 4");

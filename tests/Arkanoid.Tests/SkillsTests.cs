@@ -129,6 +129,8 @@ public class SkillsTests
         Assert.Equal(2, gm.GetInProgressItems().Count);
         Assert.Equal(0.5f, paddle.localScale.x);
         Assert.Equal(0.5f, Ball0().DamageRate);
+        run.Do("touch 240 700 470 700");
+        Assert.Equal(8.75f, paddle.position.x, 2);
         run.Do("wait 10");
         Assert.Empty(gm.GetInProgressItems());
         Assert.Equal(1f, paddle.localScale.x);
