@@ -11,6 +11,8 @@ public class DragBrick : MonoBehaviour
 
     private UITexture _uiTexture;
 
+    private RenderTexture _rt;
+
     private bool hasTarget = false;
 
     private GameObject target;
@@ -23,7 +25,7 @@ public class DragBrick : MonoBehaviour
         _uiTexture = gameObject.GetComponent<UITexture>();
 
         // The render texture is full-screen, so it matches the screen size at start.
-        RenderTexture _rt = new RenderTexture(Screen.width,Screen.height,24);
+        _rt = new RenderTexture(Screen.width,Screen.height,24);
         _uiTexture.mainTexture = _rt;
 
         camera3D.targetTexture = _rt;
@@ -34,6 +36,14 @@ public class DragBrick : MonoBehaviour
 	void Update ()
 	{
 	}
+
+    void OnDestroy()
+    {
+        if (_rt)
+        {
+            _rt.Release();
+        }
+    }
 
     void OnPress(bool pressed)
     {
@@ -66,6 +76,7 @@ public class DragBrick : MonoBehaviour
 
         if (!pressed)
         {
+            hasTarget = false;
             SetEnable3D(true);
         }
     }

@@ -29,6 +29,7 @@ public class GridTest : MonoBehaviour
 	// Update is called once per frame
 	void LateUpdate () 
 	{
+		SetIndicator(Input.mousePosition);
 		if(Input.GetMouseButtonDown(0))
 		{
 			if(indicator.renderer)

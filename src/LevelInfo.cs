@@ -208,6 +208,7 @@ public class LevelInfo : MonoBehaviour
         btnPlay.SetActiveRecursively(!BallUtils.OutOfBall());
 
         imgLogo.SetActiveRecursively(false);
+        Destroy(qrcode2D);
 
         switch (LevelInfoType)
         {
@@ -312,8 +313,8 @@ public class LevelInfo : MonoBehaviour
 
         mapData = local_map.content;
         string[] strs = mapData.Split(',');
-        strs[1] = inputField.value;
-        strs[2] = inputAuthor.value;
+        strs[1] = inputField.value.Replace(",", " ");
+        strs[2] = inputAuthor.value.Replace(",", " ");
         mapData = string.Join(",", strs);
         local_map.content = mapData;
         GameController.GetInstance().GlobalModel.model.InsertOrUpdate<LocalMap>(local_map);

@@ -192,9 +192,12 @@ public class LoadScanMap : MonoBehaviour {
             yield return null;
         }
 
-        c = www.texture.GetPixels32();
-        cw = www.texture.width;
-        ch = www.texture.height;
+        Texture2D tex = www.texture;
+        www.Dispose();
+        c = tex.GetPixels32();
+        cw = tex.width;
+        ch = tex.height;
+        Destroy(tex);
 
         if (c != null)
         {

@@ -44,11 +44,11 @@ public class MapDataUtils
 			
 			MapBrickInfo mapBrickInfo = new MapBrickInfo();
 			mapBrickInfo.BrickID = brick.BuildingID;
-			// Stored as ToString text, in the "(x, y, z)" or "(x, y, z, w)" form that ParseVec3
-			// and ParseVec4 read.
-			mapBrickInfo.Position = brick.gameObject.transform.position.ToString();
-			mapBrickInfo.Rotation = brick.gameObject.transform.rotation.ToString();
-			mapBrickInfo.LocalScale = finalScale.ToString();
+			// Stored as ToString text with every digit of a float ("G9"), in the "(x, y, z)" or
+			// "(x, y, z, w)" form that ParseVec3 and ParseVec4 read.
+			mapBrickInfo.Position = brick.gameObject.transform.position.ToString("G9");
+			mapBrickInfo.Rotation = brick.gameObject.transform.rotation.ToString("G9");
+			mapBrickInfo.LocalScale = finalScale.ToString("G9");
 			md.BrickList[i] = mapBrickInfo;
 		}
 		// An empty level name saves as defaultLevel.txt. Otherwise the file is LevelName + ".txt"

@@ -13,6 +13,11 @@ public class ScanCamera : MonoBehaviour {
 		SingletonScript<Handler>.Instance.HandleDelay (TakePhoto, 1, true);
 	
 	}
+
+	void OnDestroy () {
+		if (shotCam)
+			shotCam.targetTexture.Release ();
+	}
 	public void TakePhoto() {
 		MySceneParam param = Singleton<jalriNor.Unity.Scenes.SceneManager>.Instance.GetSceneParam(Singleton<jalriNor.Unity.Scenes.SceneManager>.Instance.GetCurrentSceneName()) as MySceneParam;
 		

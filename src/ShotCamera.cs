@@ -18,6 +18,10 @@ public class ShotCamera : MonoBehaviour {
 		shotCam = GetComponent<Camera>();
 		shotCam.targetTexture = new RenderTexture(256,256,24);
 	}	
+
+	void OnDestroy () {
+		shotCam.targetTexture.Release();
+	}
 	
 	public void TakePhoto()
 	{

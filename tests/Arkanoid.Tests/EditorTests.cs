@@ -85,7 +85,8 @@ public class EditorTests
         Assert.NotNull(info.levelTex.mainTexture);
         Assert.NotNull(info.qrCodeTex.mainTexture);
 
-        run.Do("type level_entry_nameinput My Fort");
+        // A comma would split the map's fields; it is kept as a space.
+        run.Do("type level_entry_nameinput My,Fort");
         run.Do("type level_entry_authorinput Zed");
         run.Do("click level_entry_editbutton");
         run.Do("wait 3");

@@ -20,6 +20,9 @@ namespace UnityEngine
 		public static RenderTexture active;
 
 		public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; }
+
+		// Frees the texture's GPU memory; the stand-in draws nothing into it, so holds none.
+		public void Release() { }
 	}
 
 	public class Texture2D : Texture
@@ -110,6 +113,9 @@ namespace UnityEngine
 		}
 
 		public bool isDone { get { return true; } }
+
+		// Drops the downloaded data; a texture taken before stays valid.
+		public void Dispose() { data = null; tex = null; }
 
 		// The decoded image; as in Unity, an 8x8 texture when the data is no image.
 		public Texture2D texture
