@@ -59,16 +59,16 @@ public class ClickBrick : MonoBehaviour {
 
 	void OnClick()
 	{
+		UIBricks uiBricks = this.transform.parent.gameObject.GetComponent<UIBricks>();
+		if(uiBricks){
+			uiBricks.ResetAll();
+		}
 		// A locked tile opens the unlock prompt and clears any current selection instead of
 		// selecting itself.
 		if(!building.unlock){
 			SingletonScript<UnlockButton>.Instance.ShowUnlock(building);
 			MapManager.instance.CurBuildingId = string.Empty;
 			return;
-		}
-		UIBricks uiBricks = this.transform.parent.gameObject.GetComponent<UIBricks>();
-		if(uiBricks){
-			uiBricks.ResetAll();
 		}
 
 		// Clicking the selected tile again deselects it; otherwise it becomes the one selected and

@@ -217,7 +217,7 @@ public class MainUIManager : SingletonScript<MainUIManager>
 				DoodlePlatform.ShowFeatureviewRect(11);
 				panelScan.SetActiveRecursively(false);
 			}
-			if (DoodlePlatform.IsFullScreenSmallIsShowing())
+			else if (DoodlePlatform.IsFullScreenSmallIsShowing())
 			{
 				DoodlePlatform.HideAds();
 			}
@@ -424,6 +424,7 @@ public class MainUIManager : SingletonScript<MainUIManager>
                 currentLevelPanel.SetActiveRecursively(false);
                 panelLevelMenu.SetActiveRecursively(false);
                 ShowMain();
+                ShowBottomBar(true);
                 break;
 			case "main_page_backbutton":
 				ClickBack();
@@ -446,6 +447,7 @@ public class MainUIManager : SingletonScript<MainUIManager>
 				panelLevelInfo.SetActiveRecursively(false);
 				panelMakeLevel.SetActiveRecursively(false);
 				panelReward.SetActiveRecursively(false);
+                backToBall = false;
                 CloseBallInfo();
                 FlurryLogger.Instance.btn_Play("AddBall");
                 break;

@@ -56,11 +56,12 @@ public class NGUIRes
     }
 
     /// <summary>
-    /// Searches the scene by name on every call.
+    /// Searches the scene by name on every call; a name with no active object does nothing.
     /// </summary>
     public static void SetIcon(string goName, string path)
     {
-        UISprite us = GameObject.Find(goName).GetComponent<UISprite>();
+        GameObject go = GameObject.Find(goName);
+        UISprite us = go ? go.GetComponent<UISprite>() : null;
         if (us != null)
         {
             us.atlas = GetAtlas(path);

@@ -31,6 +31,12 @@ public class MenuTests
         run.Do("click main_page_challenge");
         run.Do("key Escape");
         Assert.True(ui.panelPlay.active && !ui.panelChallenge.active && !ui.panelExit.active);
+        run.Do("click main_page_levelbutton");
+        run.Do("click scan_level_campanel");
+        run.Do("key Escape");
+        Assert.True(ui.panelScanLevel.active && !ui.panelScan.active);
+        run.Do("click level_backbutton");
+        Assert.True(ui.panelPlay.active && ui.BottomBar.active && !ui.panelScanLevel.active);
 
         run.Do("key Escape");
         Assert.True(ui.panelExit.active);

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using jalriNor.Unity;
+using jalriNor.Unity.Scenes;
 using Microsoft.Data.Sqlite;
 using UnityEngine;
 using Xunit;
@@ -74,5 +75,19 @@ public class StartTests
         Assert.Equal("Main", Application.loadedLevelName);
         Assert.Equal(77, GameContext.Instance.gem_count);
         Assert.Equal(1, GameController.GetInstance().GlobalModel.GetItemInfo("tutorial").count);
+    }
+
+    [Fact]
+    public void ALoadThroughALoadingSceneIsLoadingUntilTheTargetIsUp()
+    {
+        using var run = new HostRun();
+        run.Start();
+        SceneManager.Instance.LoadLevelAsync("MapEditor", "Loading");
+        for (int i = 0; i < 20 && Application.loadedLevelName != "MapEditor"; i++)
+        {
+            Assert.True(SceneManager.Instance.IsLoading());
+            EngineLoop.Frame();
+        }
+        Assert.Equal("MapEditor", Application.loadedLevelName);
     }
 }

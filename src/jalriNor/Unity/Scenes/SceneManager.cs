@@ -114,6 +114,8 @@ namespace jalriNor.Unity.Scenes
                 }
                 yield return 0;
             }
+            // Reset before onFinish, so a load that onFinish starts keeps it set.
+            this.isLoading = false;
             try
             {
                 if (onFinish != null)
@@ -125,7 +127,6 @@ namespace jalriNor.Unity.Scenes
             {
                 Logger.E(e);
             }
-            this.isLoading = false;
         }
     }
 }
