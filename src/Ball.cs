@@ -96,7 +96,8 @@ public class Ball : MonoBehaviour
 
     /// <summary>
     /// Loads stats from the config row. speed_raise is text with a dot, read whatever the device's
-    /// locale, and float.Parse throws on a malformed value. ballSpeed is not reset here, so a new initialSpeed only applies after Awake or reset.
+    /// locale, and float.Parse throws on a malformed value. ballSpeed is not reset here, so a new
+    /// initialSpeed only applies after Awake or reset.
     /// </summary>
     public void Init(jalriNor.Excel.BallInfo info)
     {

@@ -5,6 +5,7 @@ public class DebugInfo : MonoBehaviour
 {
 	private GameManager gm;
 	private Ball[] balls;
+	private Deadline deadline;
 	
 	private float currentSpeed;
 	private float failedSpeed;
@@ -21,7 +22,7 @@ public class DebugInfo : MonoBehaviour
 			balls = gm.GetBalls ();
 		}
 
-		Deadline deadline = FindObjectOfType(typeof(Deadline)) as Deadline;
+		deadline = FindObjectOfType(typeof(Deadline)) as Deadline;
 		// Expects a Deadline in the scene and records the speed of each lost ball through its
 		// event.
 		deadline.BallOutHandler += new System.EventHandler<Deadline.BallInfoEventArgs>(this.OnBallOut);
@@ -35,7 +36,6 @@ public class DebugInfo : MonoBehaviour
 	
 	void OnDestroy()
 	{
-		Deadline deadline = FindObjectOfType(typeof(Deadline)) as Deadline;
 		if (deadline != null)
 			deadline.BallOutHandler -= this.OnBallOut;
 	}

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using jalriNor.Unity;
 using jalriNor.Unity.Scenes;
@@ -48,14 +49,14 @@ public class PlayTests
     [Fact]
     public void TheBallsSpeedRiseReadsTheSameUnderACommaLocale()
     {
-        var culture = System.Globalization.CultureInfo.CurrentCulture;
-        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+        var culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
         try
         {
             using var run = Play("challenge_01");
             Assert.Equal(0.5f, GameManager.GetInstance().GetBalls()[0].SpeedRisePerCollision);
         }
-        finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
+        finally { CultureInfo.CurrentCulture = culture; }
     }
 
     [Fact]
