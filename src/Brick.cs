@@ -299,7 +299,7 @@ public class Brick : MonoBehaviour
 		Vector3 position = transform.position;
 		position.y = 0.02f;
 
-		var shadowPrefab = null as GameObject;
+		GameObject shadowPrefab = null;
 		if(SysInfoManager.IsSysLevelHighOrMid) {
 			shadowPrefab = EffectPool.GetInstance().ShadowPiece;
 		} else {

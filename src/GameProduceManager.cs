@@ -43,11 +43,11 @@ public class GameProduceManager : MonoBehaviour
 
         if (counter > produceInfo.count)
         {
-            counter = (long)produceInfo.count;
+            counter = produceInfo.count;
         }
 		if ((produceInfo.count > 0) && (counter > 0))
         {
-            int finalCount = int.Parse(counter.ToString());
+            int finalCount = (int)counter;
 
 			// Because counter is capped above, finalCount never exceeds produceInfo.count; both
 			// branches report at most that many balls.

@@ -86,7 +86,7 @@ public class Paddle : MonoBehaviour
 	{
 		FingerGestures.Finger finger = gesture.Fingers [0];
 
-		if ((ContinuousGesturePhase)gesture.Phase == ContinuousGesturePhase.Started) {
+		if (gesture.Phase == ContinuousGesturePhase.Started) {
 
 			// The finger index is recorded even when the touch misses the paddle. Dragging is set
 			// only on a hit.
@@ -96,12 +96,12 @@ public class Paddle : MonoBehaviour
 			}
 
 
-		} else if ((ContinuousGesturePhase)gesture.Phase == ContinuousGesturePhase.Ended) {
+		} else if (gesture.Phase == ContinuousGesturePhase.Ended) {
 
 			Dragging = false;
 			
 		} else if (finger.Index == dragFingerIndex) {
-			if ((ContinuousGesturePhase)gesture.Phase == ContinuousGesturePhase.Updated) {
+			if (gesture.Phase == ContinuousGesturePhase.Updated) {
 					Vector3 touchPos = clampPosition (GetWorldPos (gesture.Position));
 					// Stores the offset from the rigidbody to the clamped touch point, not an
 					// absolute position.
@@ -208,7 +208,7 @@ public class Paddle : MonoBehaviour
 			if (!enabled)
 				return;
 
-			if ((ContinuousGesturePhase)gesture.Phase == ContinuousGesturePhase.Started)
+			if (gesture.Phase == ContinuousGesturePhase.Started)
 			{
 				if (HitOperating(gesture.Position))
 				{
@@ -222,7 +222,7 @@ public class Paddle : MonoBehaviour
 				if (gesture.Fingers[0] != draggingFinger)
 					return;
 				
-				if ((ContinuousGesturePhase)gesture.Phase == ContinuousGesturePhase.Updated)
+				if (gesture.Phase == ContinuousGesturePhase.Updated)
 				{
 					var t = transform;
 					
