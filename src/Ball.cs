@@ -408,12 +408,12 @@ public class Ball : MonoBehaviour
             {
                 // The trail is turned back on after a delay so it does not draw a streak from the
                 // old position to the paddle.
-                StartCoroutine(ShowTrial(trailRenderer));
+                StartCoroutine(ShowTrail(trailRenderer));
             }
         }
     }
 
-    IEnumerator ShowTrial(TrailRenderer trailRenderer)
+    IEnumerator ShowTrail(TrailRenderer trailRenderer)
     {
         yield return new WaitForSeconds(0.3f);
         trailRenderer.enabled = true;

@@ -1102,17 +1102,17 @@ public class GameManager : MonoBehaviour
     
     public void InitCameraEffect()
     {
-        Camera tmp = Camera.mainCamera;
-		TweenPosition []tps = tmp.GetComponents<TweenPosition> ();
+        Camera mainCamera = Camera.mainCamera;
+		TweenPosition []tps = mainCamera.GetComponents<TweenPosition> ();
 		foreach (TweenPosition t in tps) {
 			// Tween group 0 moves the camera 0.5 left and the other groups 0.3, both starting from
 			// its current position.
 			if (t.tweenGroup == 0) {
-				t.from = tmp.transform.position;
-				t.to = tmp.transform.position + new Vector3 (-0.5f, 0, 0);
+				t.from = mainCamera.transform.position;
+				t.to = mainCamera.transform.position + new Vector3 (-0.5f, 0, 0);
 			} else {
-				t.from = tmp.transform.position;
-				t.to = tmp.transform.position + new Vector3 (-0.3f, 0, 0);
+				t.from = mainCamera.transform.position;
+				t.to = mainCamera.transform.position + new Vector3 (-0.3f, 0, 0);
 			}
 		}
     }

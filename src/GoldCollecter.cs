@@ -67,15 +67,15 @@ public class GoldCollecter : Brick
 		GameManager.GetInstance().HitCollector(damage);
 		// Lerp clamps t to 0..1. With 20 gems and damage 25 of 100, 19 * 0.25 = 4.75, truncated to
 		// 4 more gems hidden.
-		int tmp = currentGemIndex + (int)Mathf.Lerp(0 ,GemObjList.Count - 1, 1f*damage/_maxDurability);
-		if (tmp > GemObjList.Count - 1) tmp = GemObjList.Count - 1;
+		int targetGemIndex = currentGemIndex + (int)Mathf.Lerp(0 ,GemObjList.Count - 1, 1f*damage/_maxDurability);
+		if (targetGemIndex > GemObjList.Count - 1) targetGemIndex = GemObjList.Count - 1;
 		
-		// Hides indices from currentGemIndex up to but not including tmp, counted from the back of
-		// the list.
-		for (int i=currentGemIndex; i<tmp; i++)
+		// Hides indices from currentGemIndex up to but not including targetGemIndex, counted from
+		// the back of the list.
+		for (int i=currentGemIndex; i<targetGemIndex; i++)
 		{
 			GemObjList[GemObjList.Count-1 -i].SetActiveRecursively(false);				
 		}
-		currentGemIndex = tmp;		
+		currentGemIndex = targetGemIndex;		
 	}
 }

@@ -346,10 +346,10 @@ public class ResultPage : MonoBehaviour {
 				hide();
 				DataMamager.Instance.AddCurBall(1);
 				GameManager.GetInstance().ContinueGame();
-				// isFalse is cleared after a short delay, not at once, so IsPageShow stays true
+				// isFail is cleared after a short delay, not at once, so IsPageShow stays true
 				// for a moment after the panel closes.
 				SingletonScript<Handler>.Instance.HandleDelay( ()=>{
-					isFalse = false;
+					isFail = false;
 				},0.2f,true);
 				break;
 			}
@@ -498,7 +498,7 @@ public class ResultPage : MonoBehaviour {
 	}
 
 	public void ShowFail(float damage, int gain, int available){
-		isFalse = true;
+		isFail = true;
 		imgEnd.SetActiveRecursively(false);
 
 		ItemInfo ballItem = GameController.GetInstance().GlobalModel.GetItemInfo(BallUtils.GetCurBallId());
@@ -657,7 +657,7 @@ public class ResultPage : MonoBehaviour {
 	/// True while a pause or fail panel is up, including the short delay after it closes.
 	/// </summary>
 	public bool IsPageShow(){
-		return isPause || isFalse;
+		return isPause || isFail;
 	}
 
 	public void ReturnXiaoY(){
@@ -665,7 +665,7 @@ public class ResultPage : MonoBehaviour {
 	}
 
 	private bool isPause =false;
-	private bool isFalse= false;
+	private bool isFail= false;
 	private string type;
 	private bool isSuccess = false;
 

@@ -276,15 +276,15 @@ public class SkillManager : MonoBehaviour {
 
 			// Duration grows from 0.2 s at the left edge to 0.8 s at the right, e.g. x = 0 gives
 			// 0.5 s.
-			float ss = 0.2f + 0.6f * ((posX + 9) / 18);
-			skillTweenAnchor.duration = ss;
+			float duration = 0.2f + 0.6f * ((posX + 9) / 18);
+			skillTweenAnchor.duration = duration;
 
 			skillTweenAnchor.enabled = true;
 
 			SingletonScript<Handler>.Instance.HandleDelay(() => {
 				Destroy(skillGo);
 			}
-			, ss - 0.1f, true);
+			, duration - 0.1f, true);
 		}
 	}
 
