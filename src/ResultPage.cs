@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 using jalriNor.Unity.Scenes;
 using jalriNor.Cs;
 using jalriNor.UI;
@@ -673,9 +672,5 @@ public class ResultPage : MonoBehaviour {
 	private ChallengeInfo curLevel;
 
 	private int failNum = 0;
-
-	static private Dictionary<string,int> hh;
-
-	static private Dictionary<string,int> hi;
 
 }
