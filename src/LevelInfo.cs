@@ -232,7 +232,7 @@ public class LevelInfo : MonoBehaviour
                     inputAuthor.enabled = false;
 
                     qrcode2D = new Texture2D(256, 256);
-                    Color32[] pixels = QRCodeTools.Encode(QRCodeTools.GZipPress(mapData), qrcode2D.width, qrcode2D.height);
+                    Color32[] pixels = QRCodeTools.Encode(QRCodeTools.GZipCompress(mapData), qrcode2D.width, qrcode2D.height);
                     qrcode2D.SetPixels32(pixels);
                     qrcode2D.Apply();
                     qrCodeTex.mainTexture = qrcode2D;
@@ -249,7 +249,7 @@ public class LevelInfo : MonoBehaviour
                     levelTex.gameObject.SetActiveRecursively(true);
                     SingletonScript<AsyncImageDownload>.Instance.SetAsyncImage(map.id + ".png" , levelTex);
                     qrcode2D = new Texture2D(256, 256);
-                    Color32[] pixels = QRCodeTools.Encode(QRCodeTools.GZipPress(map.content), qrcode2D.width, qrcode2D.height);
+                    Color32[] pixels = QRCodeTools.Encode(QRCodeTools.GZipCompress(map.content), qrcode2D.width, qrcode2D.height);
                     qrcode2D.SetPixels32(pixels);
                     qrcode2D.Apply();
                     qrCodeTex.mainTexture = qrcode2D;
@@ -285,7 +285,7 @@ public class LevelInfo : MonoBehaviour
                         levelPic.gameObject.SetActiveRecursively(true);
                     }
                     qrcode2D = new Texture2D(256, 256);
-                    Color32[] pixels = QRCodeTools.Encode(QRCodeTools.GZipPress(map.content), qrcode2D.width, qrcode2D.height);
+                    Color32[] pixels = QRCodeTools.Encode(QRCodeTools.GZipCompress(map.content), qrcode2D.width, qrcode2D.height);
                     qrcode2D.SetPixels32(pixels);
                     qrcode2D.Apply();
                     qrCodeTex.mainTexture = qrcode2D;

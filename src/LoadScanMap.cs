@@ -205,17 +205,17 @@ public class LoadScanMap : MonoBehaviour {
             if (result != null)
             {
                 QRResult = result.Text;
-                MyDebuger.Debuger.Log("devtest scan: " + QRCodeTools.GZipDepress(QRResult));
+                MyDebuger.Debuger.Log("devtest scan: " + QRCodeTools.GZipDecompress(QRResult));
                 // Only text that decompresses to something starting with "ArkanoidMap" is taken as
                 // a level.
-                if (QRCodeTools.GZipDepress(QRResult).StartsWith ("ArkanoidMap"))
+                if (QRCodeTools.GZipDecompress(QRResult).StartsWith ("ArkanoidMap"))
                 {
                     ScanMap scanMap = new ScanMap();
                     // Each import gets a new GUID and a placeholder name and author.
                     scanMap.id = Guid.NewGuid().ToString();
                     scanMap.name = "New Level";
                     scanMap.editor = "Unknown Author";
-                    scanMap.content = QRCodeTools.GZipDepress(QRResult);
+                    scanMap.content = QRCodeTools.GZipDecompress(QRResult);
                     scanMap.time = WSTimer.CurrentTimeTicks().ToString();
                     SaveScanMap(scanMap);
                 }

@@ -30,7 +30,7 @@ public static class QRCodeTools
 		return pixels;
 	}
 
-	public static string GZipPress(string text)
+	public static string GZipCompress(string text)
 	{
 		MemoryStream ms = new MemoryStream();
 		byte[] bytes = Encoding.UTF8.GetBytes(text);
@@ -42,9 +42,9 @@ public static class QRCodeTools
 	}
 
 	/// <summary>
-	/// The inverse of GZipPress; text that is not Base64 of gzip gives "".
+	/// The inverse of GZipCompress; text that is not Base64 of gzip gives "".
 	/// </summary>
-	public static string GZipDepress(string text)
+	public static string GZipDecompress(string text)
 	{
 		try
 		{

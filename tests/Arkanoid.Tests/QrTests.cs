@@ -16,7 +16,7 @@ public class QrTests
     static string ReadQr(Texture2D t)
     {
         var r = new ZXing.BarcodeReader().Decode(t.GetPixels32(), t.width, t.height);
-        return r == null ? null : QRCodeTools.GZipDepress(r.Text);
+        return r == null ? null : QRCodeTools.GZipDecompress(r.Text);
     }
 
     // The map text that a saved picture's QR code carries.
