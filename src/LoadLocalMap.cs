@@ -72,7 +72,7 @@ public class LoadLocalMap : MonoBehaviour {
 			// add ResultButton
 			LocalMapButton resultButton =  mapButton.GetComponent<LocalMapButton>();
 			resultButton.UpdateButton();
-			resultButton.dragSrcollView = uiDragScrollView;
+			resultButton.dragScrollView = uiDragScrollView;
 			resultButton.panelLevelInfo = panelLevelInfo;
 			
 			// Names are zero-padded, such as "00001", and the add button is "0000", so a table

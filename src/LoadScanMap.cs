@@ -91,7 +91,7 @@ public class LoadScanMap : MonoBehaviour {
 			// add ResultButton
 			ScanMapButton resultButton =  mapButton.GetComponent<ScanMapButton>();
 			resultButton.UpdateButton();
-			resultButton.dragSrcollView = uiDragScrollView;
+			resultButton.dragScrollView = uiDragScrollView;
 			resultButton.panelLevelInfo = panelLevelInfo;
 			
 			// Unlike the local list, names here start at "00000".

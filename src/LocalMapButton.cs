@@ -9,7 +9,7 @@ using jalriNor.Unity;
 public class LocalMapButton : MonoBehaviour {
 	
 	public UITexture uiTexture;
-	public UIDragScrollView dragSrcollView;
+	public UIDragScrollView dragScrollView;
 	public LevelInfo panelLevelInfo;
 	
 	string photoURL = "SnapShoot/";
