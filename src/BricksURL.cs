@@ -38,32 +38,32 @@ public class BricksURL
     {
         // GetField finds public fields only; an unknown ID gives null and GetValue then throws.
         // The instance argument is ignored for static fields.
-        FieldInfo propertyInfo = typeof(BricksURL).GetField(buildingID);
+        FieldInfo field = typeof(BricksURL).GetField(buildingID);
         // Low-end devices load from PelraTia, e.g. Prefabs/Prefabs_HXF/Bricks/Brick1 becomes
         // PelraTia/Bricks/Brick1.
         if (SysInfoManager.IsSysLevelHighOrMid)
         {
-            return propertyInfo.GetValue(new BricksURL()).ToString() ;
+            return field.GetValue(new BricksURL()).ToString() ;
         }
         else
         {
-            return propertyInfo.GetValue(new BricksURL()).ToString().Replace("Prefabs/Prefabs_HXF", "PelraTia");
+            return field.GetValue(new BricksURL()).ToString().Replace("Prefabs/Prefabs_HXF", "PelraTia");
         }
     }
 
     public static string GetWSURL(string buildingID)
     {
-        FieldInfo propertyInfo = typeof(BricksURL).GetField(buildingID);
+        FieldInfo field = typeof(BricksURL).GetField(buildingID);
         // E.g. Prefabs/Prefabs_HXF/Bricks/Brick1 becomes Prefabs/Prefabs_WS/Bricks/Brick1.
-        string url = propertyInfo.GetValue(new BricksURL()).ToString().Replace("HXF","WS");
+        string url = field.GetValue(new BricksURL()).ToString().Replace("HXF","WS");
         return url;
     }
 
     public static string GetUIURL(string buildingID)
     {
-        FieldInfo propertyInfo = typeof(BricksURL).GetField(buildingID);
+        FieldInfo field = typeof(BricksURL).GetField(buildingID);
         // E.g. Prefabs/Prefabs_HXF/Bricks/Brick1 becomes Prefabs/Prefabs_WS/3DUI/Bricks/Brick1.
-        string url = propertyInfo.GetValue(new BricksURL()).ToString().Replace("HXF","WS/3DUI");
+        string url = field.GetValue(new BricksURL()).ToString().Replace("HXF","WS/3DUI");
         return url;
     }
 

@@ -17,7 +17,7 @@ public class ShaderURL
     /// </summary>
     public static string GetShaderURL(string buildingID)
     {
-        FieldInfo propertyInfo = typeof(ShaderURL).GetField(buildingID);
-        return propertyInfo.GetValue(new ShaderURL()).ToString();
+        FieldInfo field = typeof(ShaderURL).GetField(buildingID);
+        return field.GetValue(new ShaderURL()).ToString();
     }
 }
