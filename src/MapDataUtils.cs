@@ -79,8 +79,8 @@ public class MapDataUtils
 		
 		string fileText = null;
 		
-		jalriNor.Unity.Scenes.ISceneParam sceneParam1 =  jalriNor.Cs.Singleton<jalriNor.Unity.Scenes.SceneManager>.Instance.GetSceneParam(jalriNor.Cs.Singleton<jalriNor.Unity.Scenes.SceneManager>.Instance.GetCurrentSceneName());
-		MySceneParam mySceneParam = sceneParam1 as MySceneParam;
+		jalriNor.Unity.Scenes.ISceneParam sceneParam =  jalriNor.Cs.Singleton<jalriNor.Unity.Scenes.SceneManager>.Instance.GetSceneParam(jalriNor.Cs.Singleton<jalriNor.Unity.Scenes.SceneManager>.Instance.GetCurrentSceneName());
+		MySceneParam mySceneParam = sceneParam as MySceneParam;
 		if(mySceneParam != null)
 		{
 			switch (mySceneParam.LevelParam) 
@@ -103,7 +103,7 @@ public class MapDataUtils
 		if (fileText != null && fileText.Length >= 11 && fileText.Substring(0, 11).Equals("ArkanoidMap"))
 		{
 			// Resizes walls, camera and deadline for a 20 x 20 map before any brick is placed.
-			float mapSizeFixed = HandleMapSize(20, 20);
+			HandleMapSize(20, 20);
 			string text = fileText.Substring(11);
 			JsonData data = JsonMapper.ToObject(text);
 			for(int i = 0; i < data.Count; i++)
@@ -166,7 +166,7 @@ public class MapDataUtils
 		}
 		
 		// Integer division, so widths 16 through 31 all give 1.
-		float offsetRotation = gp.m_mapWidth / DefaultMapSize;
+		float scale = gp.m_mapWidth / DefaultMapSize;
 		
 		Brick[] bricks = Object.FindObjectsOfType(typeof(Brick)) as Brick[];
 		for(int i = 0; i < bricks.Length; i++)
@@ -175,10 +175,10 @@ public class MapDataUtils
 			// A brick's footprint is its collider x size truncated to an int; its parity picks the
 			// snap rule.
 			int size=(int)go.GetComponent<BoxCollider>().size.x;
-			float posX = offsetRotation * fixedFloat(go.transform.position.x * offsetRotation, size);
+			float posX = scale * fixedFloat(go.transform.position.x * scale, size);
 			// Every brick is put back at y 0.5.
 			float posY = 0.5f;
-			float posZ = offsetRotation * fixedFloat(go.transform.position.z * offsetRotation, size);
+			float posZ = scale * fixedFloat(go.transform.position.z * scale, size);
 			go.transform.position = new Vector3(posX, posY, posZ);
 		}
 	}
@@ -189,7 +189,7 @@ public class MapDataUtils
 	/// </summary>
 	public static float HandleMapSize(int width, int height)
 	{
-		float mapSizeFixd = 16;
+		float mapSizeFixed = 16;
 		GameObject walls = GameObject.Find("Walls");
 		GameObject wallAll = walls.gameObject.transform.FindChild("Wall_all").gameObject;
 		if(wallAll)
@@ -201,11 +201,11 @@ public class MapDataUtils
 		float maxHeight = 24;
 		// 0 at height 16 and 1 at 24. For example, 20 gives 0.5: camera (0, 32.75, -27.25) and
 		// deadline z -28.5. Vector3.Lerp clamps this, but the deadline formula does not.
-		float offsetHeigth = 1f * (height - DefaultMapSize) / (maxHeight - DefaultMapSize);
+		float offsetHeight = 1f * (height - DefaultMapSize) / (maxHeight - DefaultMapSize);
 		
 		Vector3 cameraOriginalPos = new Vector3(0f, 26.5f, -22f);
 		Vector3 cameraMaxPos = new Vector3(0f, 39f, -32.5f);
-		Camera.main.transform.position = Vector3.Lerp(cameraOriginalPos, cameraMaxPos, offsetHeigth);
+		Camera.main.transform.position = Vector3.Lerp(cameraOriginalPos, cameraMaxPos, offsetHeight);
 	
 		float paddleOriginalZ = -17f;
 		float paddleMaxZ = -25f;
@@ -224,13 +224,13 @@ public class MapDataUtils
 		if(deadLine)
 		{
 			Vector3 temp = deadLine.transform.position;
-			float posZ = deadlineOriginalZ + offsetHeigth * (deadlineMaxZ - deadlineOriginalZ);
+			float posZ = deadlineOriginalZ + offsetHeight * (deadlineMaxZ - deadlineOriginalZ);
 			deadLine.transform.position = new Vector3(temp.x, temp.y, posZ);
 		}
 		
 		GameObject operating = GameObject.Find("Operating");
-		operating.transform.localScale = new Vector3(mapSizeFixd, 1, 2.2f);
-		return mapSizeFixd;
+		operating.transform.localScale = new Vector3(mapSizeFixed, 1, 2.2f);
+		return mapSizeFixed;
 	}
 	
 	/// <summary>
