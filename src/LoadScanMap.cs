@@ -37,8 +37,8 @@ public class LoadScanMap : MonoBehaviour {
 	}
 
     private BarcodeReader barcodeReader;
-    private Color32[] c;
-    private int cw, ch;
+    private Color32[] pixels;
+    private int width, height;
     string QRResult;
 
     /// <summary>
@@ -194,14 +194,14 @@ public class LoadScanMap : MonoBehaviour {
 
         Texture2D tex = www.texture;
         www.Dispose();
-        c = tex.GetPixels32();
-        cw = tex.width;
-        ch = tex.height;
+        pixels = tex.GetPixels32();
+        width = tex.width;
+        height = tex.height;
         Destroy(tex);
 
-        if (c != null)
+        if (pixels != null)
         {
-            var result = barcodeReader.Decode(c, cw, ch);
+            var result = barcodeReader.Decode(pixels, width, height);
             if (result != null)
             {
                 QRResult = result.Text;
@@ -229,7 +229,7 @@ public class LoadScanMap : MonoBehaviour {
                 LoadingPanel.Instance.floatNotify.ShowFloatNotify("The QR code could not be read.");
             }
             // The pixel buffer is released after each decode.
-            c = null;
+            pixels = null;
         }
     }
 
