@@ -7,7 +7,6 @@ using System;
 using jalriNor.Unity;
 using System.IO;
 using jalriNor.UI;
-using System.Collections.Generic;
 
 public class LevelInfo : MonoBehaviour
 {
@@ -62,8 +61,6 @@ public class LevelInfo : MonoBehaviour
     private Texture2D qrcode2D;
 
     private string photoURL = "SnapShoot/";
-
-    private static Dictionary<string, int> ht;
 
     private string mapData;
 
