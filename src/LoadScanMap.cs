@@ -37,8 +37,8 @@ public class LoadScanMap : MonoBehaviour {
 	}
 
     private BarcodeReader barcodeReader;
-    private Color32[] c;
-    private int cw, ch;
+    private Color32[] pixels;
+    private int width, height;
     string QRResult;
 
     /// <summary>
@@ -91,7 +91,7 @@ public class LoadScanMap : MonoBehaviour {
 			// add ResultButton
 			ScanMapButton resultButton =  mapButton.GetComponent<ScanMapButton>();
 			resultButton.UpdateButton();
-			resultButton.dragSrcollView = uiDragScrollView;
+			resultButton.dragScrollView = uiDragScrollView;
 			resultButton.panelLevelInfo = panelLevelInfo;
 			
 			// Unlike the local list, names here start at "00000".
@@ -194,28 +194,28 @@ public class LoadScanMap : MonoBehaviour {
 
         Texture2D tex = www.texture;
         www.Dispose();
-        c = tex.GetPixels32();
-        cw = tex.width;
-        ch = tex.height;
+        pixels = tex.GetPixels32();
+        width = tex.width;
+        height = tex.height;
         Destroy(tex);
 
-        if (c != null)
+        if (pixels != null)
         {
-            var result = barcodeReader.Decode(c, cw, ch);
+            var result = barcodeReader.Decode(pixels, width, height);
             if (result != null)
             {
                 QRResult = result.Text;
-                MyDebuger.Debuger.Log("devtest scan: " + QRCodeTools.GZipDepress(QRResult));
+                MyDebuger.Debuger.Log("devtest scan: " + QRCodeTools.GZipDecompress(QRResult));
                 // Only text that decompresses to something starting with "ArkanoidMap" is taken as
                 // a level.
-                if (QRCodeTools.GZipDepress(QRResult).StartsWith ("ArkanoidMap"))
+                if (QRCodeTools.GZipDecompress(QRResult).StartsWith ("ArkanoidMap"))
                 {
                     ScanMap scanMap = new ScanMap();
                     // Each import gets a new GUID and a placeholder name and author.
                     scanMap.id = Guid.NewGuid().ToString();
                     scanMap.name = "New Level";
                     scanMap.editor = "Unknown Author";
-                    scanMap.content = QRCodeTools.GZipDepress(QRResult);
+                    scanMap.content = QRCodeTools.GZipDecompress(QRResult);
                     scanMap.time = WSTimer.CurrentTimeTicks().ToString();
                     SaveScanMap(scanMap);
                 }
@@ -229,7 +229,7 @@ public class LoadScanMap : MonoBehaviour {
                 LoadingPanel.Instance.floatNotify.ShowFloatNotify("The QR code could not be read.");
             }
             // The pixel buffer is released after each decode.
-            c = null;
+            pixels = null;
         }
     }
 
