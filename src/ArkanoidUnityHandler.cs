@@ -72,7 +72,7 @@ public class ArkanoidUnityHandler : MonoBehaviour
     public void OnGetServerTime(long time)
     {
         System.DateTime adjustedDate = System.TimeZone.CurrentTimeZone.ToLocalTime(new System.DateTime(1970, 1, 1));
-        adjustedDate = adjustedDate.AddSeconds((double)time);
+        adjustedDate = adjustedDate.AddSeconds(time);
 
         WSTimer.loginPlatTime = adjustedDate.Ticks;        
     }

@@ -92,9 +92,8 @@ public class SpecialItems : MonoBehaviour
                         specialButton.specialItems = this;
                     }
 
-                    SpecialButton specialButton1 = go.GetComponent<SpecialButton>();
                     // Runs for reused rows too, refreshing labels and restarting the countdown.
-                    specialButton1.UpdateButton((long)(items[i].time*60*60 - time));
+                    go.GetComponent<SpecialButton>().UpdateButton(items[i].time*60*60 - time);
                 }
             }
         }

@@ -46,7 +46,7 @@ public class SpecialRed : MonoBehaviour
                         existItem = true;
                         if ((items[i].time * 60 * 60 - time) < shortestTime)
                         {
-                            shortestTime = (long)(items[i].time * 60 * 60 - time);
+                            shortestTime = items[i].time * 60 * 60 - time;
                         }
                     }
                 }
