@@ -18,12 +18,12 @@ public class DailyRed : MonoBehaviour
 
             // Ticks are 100 ns units, so dividing by 10,000,000 gives whole seconds since the last
             // collect.
-            long timep = (currenttime - lasttime) / 10000000L;
-            int min = (int)(timep / (60 * 6));
+            long seconds = (currenttime - lasttime) / 10000000L;
+            int balls = (int)(seconds / (60 * 6));
 
-            // Shown once at least 360 seconds have passed (e.g. 400 s gives min 1) or a daily
+            // Shown once at least 360 seconds have passed (e.g. 400 s gives balls 1) or a daily
             // bonus is pending.
-            if (min > 0 || DataMamager.Instance.HasDailyBonus())
+            if (balls > 0 || DataMamager.Instance.HasDailyBonus())
             {
                 gameObject.SetActiveRecursively(true);
             }
