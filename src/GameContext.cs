@@ -138,23 +138,23 @@ public class GameContext : jalriNor.Cs.Singleton<GameContext>
 		if(!ContainsKvPref(LASTLOGINTIME)) SetKvPref(LASTLOGINTIME,(long)0);
 
 		//201
-		if(!ContainsKvPref(DAILYCOUNT)) SetKvPref(DAILYCOUNT,(int)0);
+		if(!ContainsKvPref(DAILYCOUNT)) SetKvPref(DAILYCOUNT,0);
 		if(!ContainsKvPref(ISFIRSTWEEK)) SetKvPref(ISFIRSTWEEK, true);
 
 		//202
-		if(!ContainsKvPref(GEM_COUNT)) SetKvPref(GEM_COUNT,(int)50);
-		if(!ContainsKvPref(BALL_01_COUNT)) SetKvPref(BALL_01_COUNT,(int)5);
-		if(!ContainsKvPref(BALL_02_COUNT)) SetKvPref(BALL_02_COUNT,(int)3);
-		if(!ContainsKvPref(BALL_03_COUNT)) SetKvPref(BALL_03_COUNT,(int)3);
-		if(!ContainsKvPref(BALL_04_COUNT)) SetKvPref(BALL_04_COUNT,(int)3);
-		if(!ContainsKvPref(BALL_05_COUNT)) SetKvPref(BALL_05_COUNT,(int)3);
-		if(!ContainsKvPref(BALL_LEVEL)) SetKvPref(BALL_LEVEL,(int)1);
+		if(!ContainsKvPref(GEM_COUNT)) SetKvPref(GEM_COUNT,50);
+		if(!ContainsKvPref(BALL_01_COUNT)) SetKvPref(BALL_01_COUNT,5);
+		if(!ContainsKvPref(BALL_02_COUNT)) SetKvPref(BALL_02_COUNT,3);
+		if(!ContainsKvPref(BALL_03_COUNT)) SetKvPref(BALL_03_COUNT,3);
+		if(!ContainsKvPref(BALL_04_COUNT)) SetKvPref(BALL_04_COUNT,3);
+		if(!ContainsKvPref(BALL_05_COUNT)) SetKvPref(BALL_05_COUNT,3);
+		if(!ContainsKvPref(BALL_LEVEL)) SetKvPref(BALL_LEVEL,1);
 		if(!ContainsKvPref(SKILL_NAME)) SetKvPref(SKILL_NAME,"skill_04");
 
 		//203
-		if(!ContainsKvPref(CURSTARTCOUNT)) SetKvPref(CURSTARTCOUNT,(int)0);
+		if(!ContainsKvPref(CURSTARTCOUNT)) SetKvPref(CURSTARTCOUNT,0);
 		// The upper limit starts at 999 while the current count starts at 0.
-		if(!ContainsKvPref(MAXSTARTCOUNT)) SetKvPref(MAXSTARTCOUNT,(int)999);
+		if(!ContainsKvPref(MAXSTARTCOUNT)) SetKvPref(MAXSTARTCOUNT,999);
 		if(!ContainsKvPref(LASTCOLLECTTIME)) SetKvPref(LASTCOLLECTTIME,(long)0);
 
 		//204
@@ -165,14 +165,14 @@ public class GameContext : jalriNor.Cs.Singleton<GameContext>
 
 		//205
 		if(!ContainsKvPref(AUTHOR_NAME)) SetKvPref(AUTHOR_NAME,"Author");
-		if(!ContainsKvPref(STAR_REWARD_NUM)) SetKvPref(STAR_REWARD_NUM,(int)0);
+		if(!ContainsKvPref(STAR_REWARD_NUM)) SetKvPref(STAR_REWARD_NUM,0);
 
 		//206
 		if(!ContainsKvPref(SHOWDAILYSKILL)) SetKvPref(SHOWDAILYSKILL,false);
 		if(!ContainsKvPref(SHOWDAILYBUILDING)) SetKvPref(SHOWDAILYBUILDING,false);
 
 		//207
-		if(!ContainsKvPref(TUTORIALSTEP)) SetKvPref(TUTORIALSTEP,(int)1);
+		if(!ContainsKvPref(TUTORIALSTEP)) SetKvPref(TUTORIALSTEP,1);
 		if(!ContainsKvPref(SHOWGAMETUTORIAL)) SetKvPref(SHOWGAMETUTORIAL,true);
 
 		//208
@@ -248,7 +248,7 @@ public class GameContext : jalriNor.Cs.Singleton<GameContext>
 
 	public int dailycount
 	{
-		get { return GetKvPref(DAILYCOUNT,(int)0); }
+		get { return GetKvPref(DAILYCOUNT,0); }
 		set{ SetKvPref(DAILYCOUNT,value); }
 	}
 
@@ -304,13 +304,13 @@ public class GameContext : jalriNor.Cs.Singleton<GameContext>
 
 	public int curstartcount
 	{
-		get { return GetKvPref(CURSTARTCOUNT,(int)0); }
+		get { return GetKvPref(CURSTARTCOUNT,0); }
 		set{ SetKvPref(CURSTARTCOUNT,value); }
 	}
 
 	public int maxstartcount
 	{
-		get { return GetKvPref(MAXSTARTCOUNT,(int)999); }
+		get { return GetKvPref(MAXSTARTCOUNT,999); }
 		set{ SetKvPref(MAXSTARTCOUNT,value); }
 	}
 
@@ -349,7 +349,7 @@ public class GameContext : jalriNor.Cs.Singleton<GameContext>
 	
 	public int star_reward_num
 	{
-		get { return GetKvPref(STAR_REWARD_NUM,(int)0); }
+		get { return GetKvPref(STAR_REWARD_NUM,0); }
 		set{ SetKvPref(STAR_REWARD_NUM,value); }
 	}
 
@@ -367,7 +367,7 @@ public class GameContext : jalriNor.Cs.Singleton<GameContext>
 
 	public int tutorialstep
 	{
-		get { return GetKvPref(TUTORIALSTEP,(int)1); }
+		get { return GetKvPref(TUTORIALSTEP,1); }
 		set{ SetKvPref(TUTORIALSTEP,value); }
 	}
 
