@@ -18,7 +18,7 @@ public class specialManager : MonoBehaviour
     public GameObject goBtn;
 
     LtoInfo speialInfo;
-    long time;//seconds
+    long secondsLeft;//seconds
     // Use this for initialization
     void Awake()
     {
@@ -154,7 +154,7 @@ public class specialManager : MonoBehaviour
         long startTime = WSTimer.GetTimeFromStr(speialInfo.start_time);
         long time = (WSTimer.CurrentTimeTicks() - startTime) / 10000000L;
         // Seconds left, e.g. a 24 h offer started 3600 s ago gives 82800.
-        this.time = (long)(speialInfo.time * 60 * 60 - time);
+        secondsLeft = speialInfo.time * 60 * 60 - time;
 
         StopCoroutine("CountDown");
         StartCoroutine("CountDown");
@@ -162,11 +162,11 @@ public class specialManager : MonoBehaviour
 
     IEnumerator CountDown()
     {
-        while (time >= 0)
+        while (secondsLeft >= 0)
         {
             yield return new WaitForSeconds(1f);
-            lbTime.text = WSTimer.TickFormat(time, 3);
-            time--;
+            lbTime.text = WSTimer.TickFormat(secondsLeft, 3);
+            secondsLeft--;
         }
         TimeUp();
     }
